@@ -1,0 +1,578 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using SgLib;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using System;
+
+public class ShopManager : ManualSingletonMono<ShopManager>
+{
+    [Header("Create System")]
+    public GameObject[] simpleBtn;
+    public List<GameObject> listCharBtn = new List<GameObject>();
+    public Transform[] contentPnl;
+
+    [Header("ShopUI Controller")]
+    public GameObject shopUI;
+    public GameObject lastSkillPnl;
+    public GameObject unlockBtn;
+    public GameObject statBtn;
+    public GameObject skillBtn;
+    public GameObject priceImg;
+    public Image avatarChoosen;
+    public Text priceTxt;
+    public Text coinTxt;
+    public Text diamondTxt;
+    public GameObject gotPnl;
+
+    [Header("UpgradeSkillPnl")]
+    public GameObject upgradePnl;
+    public Image avatarUpgrade;
+    public GameObject[] listStar;
+    public Text namePlayer;
+
+    [Header("UpgradeStatPnl")]
+    public GameObject statUpgradePnl;
+    public Image avatarStat;
+    public GameObject[] listStarStat;
+    public Text nameStatTxt;
+    public Text coinHealTxt;
+    public Text coinManaTxt;
+    public Image healImg;
+    public Image manaImg;
+
+    public GameObject alertPnl;
+
+    [Header("Skill")]
+    public List<SkillObject> listSkill;
+
+    public float timeShowGotPnl;
+
+    [SerializeField]
+    private string DataText;
+
+
+
+    void Start()
+    {
+        ShowShop();
+    }
+
+    public void ShowShop()
+    {
+        Reset();
+        CreateListChar(simpleBtn[0], contentPnl[0]);
+        UpdateAllCoin();
+    }
+
+    public void Reset()
+    {
+        shopUI.SetActive(true);
+        gotPnl.SetActive(false);
+        upgradePnl.SetActive(false);
+        avatarChoosen.gameObject.SetActive(false);
+        unlockBtn.SetActive(false);
+        priceImg.SetActive(false);
+    }
+
+    public void CreateListChar(GameObject simple, Transform content)
+    {
+        foreach (Character c in ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList)
+        {
+            GameObject newObj = Instantiate(simple, content);
+            CharButton charBtn = newObj.GetComponent<CharButton>();
+            charBtn.isLocked = c.isLocked;
+            charBtn.infoTxt.text = c.info;
+            charBtn.nameTxt.text = c.name;
+            if (c.stateLevel == LEVEL.NORMAL)
+            {
+                charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarPlayer[c.id].listSprite[0];
+            }
+            else if (c.stateLevel == LEVEL.CHAMP)
+            {
+                charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarPlayer[c.id].listSprite[1];
+            }
+            else
+            {
+                charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarPlayer[c.id].listSprite[2];
+            }
+
+            if (!charBtn.isLocked)
+            {               
+                charBtn.lock_Img.gameObject.SetActive(false);
+            }
+            else
+            {                
+                charBtn.avatar.color = Color.black;
+                unlockBtn.SetActive(false);
+                priceImg.SetActive(false);
+            }
+            charBtn.GetComponent<Button>().onClick.AddListener(() =>
+            {
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar = c;
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar = c.id;
+                if (!c.isLocked)
+                {
+                    avatarChoosen.gameObject.SetActive(true);
+                    avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                        .avatarFullPlayer[c.id].listSprite[CheckState(c)];
+                    statBtn.SetActive(true);
+                    skillBtn.SetActive(true);
+                    unlockBtn.SetActive(false);
+                }
+                else
+                {
+
+                    avatarChoosen.gameObject.SetActive(true);
+                    priceImg.SetActive(true);
+                    avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                   .avatarFullPlayer[c.id].listSprite[0];
+                    priceTxt.text = c.price.ToString();
+                    unlockBtn.SetActive(true);
+                    statBtn.SetActive(false);
+                    skillBtn.SetActive(false);
+                }
+            });
+            listCharBtn.Add(newObj);
+        }
+
+    }
+    private void UpdateBoardChar()
+    {
+        int i = 0;
+        foreach (GameObject newObj in listCharBtn)
+        {
+            if (i == ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id)
+            {
+                CharButton charBtn = newObj.GetComponent<CharButton>();
+                charBtn.isLocked = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.isLocked;             
+                if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
+                    charList[i].stateLevel == LEVEL.NORMAL)
+                {
+                    charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                    .avatarPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].listSprite[0];
+                }
+                else if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
+                    charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].stateLevel == LEVEL.CHAMP)
+                {
+                    charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                    .avatarPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].listSprite[1];
+                }
+                else
+                {
+                    charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                    .avatarPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].listSprite[2];
+                }
+                               
+                charBtn.avatar.color = Color.white;
+                charBtn.lock_Img.gameObject.SetActive(false);                
+                unlockBtn.SetActive(false);
+                priceImg.SetActive(false);
+                int pos = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar;
+                Character c = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar;
+
+                charBtn.GetComponent<Button>().onClick.AddListener(() =>
+                {
+                    ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar = c;
+                    ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar = pos;
+                    statBtn.SetActive(true);
+                    skillBtn.SetActive(true);
+                });
+            }
+            i++;
+        }
+    }
+
+    public void UnlockBtnClicked()
+    {
+        if (CoinManager.Instance.Coins >= (int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].price)
+        {
+            CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].price);
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].isLocked = false;
+            UpdateBoardChar();
+            statBtn.SetActive(true);
+            skillBtn.SetActive(true);
+            SaveDataBase();
+            ReadDataBase();
+            UpdateAllCoin();
+            StartCoroutine(ShowGotPlayer(timeShowGotPnl));
+        }
+        else
+        {
+            alertPnl.SetActive(true);
+        }
+    }
+
+    IEnumerator ShowGotPlayer(float time)
+    {
+        gotPnl.SetActive(true);
+        SoundManager.Instance.PlaySound(SoundManager.Instance.
+            listPlayerSound[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].unlock, true, 1);
+        yield return new WaitForSeconds(time);
+        gotPnl.SetActive(false);
+    }
+
+    public void UpgradeHealthBtnCicked()
+    {
+        UpgradeHealth(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+    }
+
+    public void UpgradeManaBtnCicked()
+    {
+        UpgradeMana(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+    }
+
+    public void LoadPlayerStat(Character c)
+    {
+        CheckStat(c);
+        nameStatTxt.text = c.name;
+        ShowStar(c.currentStar, c.maxStar, listStarStat);
+        healImg.fillAmount = c.health / c.maxHealth;
+        manaImg.fillAmount = c.mana / c.maxMana;
+        coinHealTxt.text = c.coinHealUp.ToString();
+        coinManaTxt.text = c.coinManaUp.ToString();
+    }
+
+    public void UpgradeHealth(Character c)
+    {
+        if (CoinManager.Instance.Coins >= c.coinHealUp)
+        {
+            if (c.health < c.maxHealth)
+            {
+                c.health += c.addHealth;
+                if (c.health > c.maxHealth)
+                {
+                    c.health = c.maxHealth;
+                }
+                CoinManager.Instance.RemoveCoins((int)c.coinHealUp);
+                healImg.fillAmount = c.health / c.maxHealth;
+                CheckStat(c);
+                UpdateBoardChar();
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+                UpdateAllCoin();
+            }
+        }
+        else
+        {
+            alertPnl.SetActive(true);
+        }
+    }
+
+    public void UpgradeMana(Character c)
+    {
+        if (CoinManager.Instance.Coins >= c.coinManaUp)
+        {
+            if (c.mana < c.maxMana)
+            {
+                c.mana += c.addMana;
+                if (c.mana > c.maxMana)
+                {
+                    c.mana = c.maxMana;
+                }
+                CoinManager.Instance.RemoveCoins((int)c.coinManaUp);
+                manaImg.fillAmount = c.mana / c.maxMana;
+                CheckStat(c);
+                UpdateBoardChar();
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+                UpdateAllCoin();
+            }
+        }
+        else
+        {
+            alertPnl.SetActive(true);
+        }
+    }
+
+    public void CheckStat(Character c)
+    {
+        float hp = c.health, _hp = c.maxHealth;
+        float mp = c.mana, _mp = c.maxMana;
+        float _stat = hp + mp;
+        float stat = _hp + _mp;
+        if (_stat >= (stat - 100) && _stat < (stat - 50))
+        {
+            c.stateLevel = LEVEL.CHAMP;
+            avatarStat.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                .avatarFullPlayer[c.id].listSprite[1];
+            avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarFullPlayer[c.id].listSprite[1];
+        }
+        else if (_stat >= (stat - 50))
+        {
+            c.stateLevel = LEVEL.SUPER;
+            avatarStat.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarFullPlayer[c.id].listSprite[2];
+            avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarFullPlayer[c.id].listSprite[2];
+        }
+        else
+        {
+            avatarStat.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarFullPlayer[c.id].listSprite[0];
+            avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+               .avatarFullPlayer[c.id].listSprite[0];
+        }
+    }
+
+    public void ShowStatUpgrade()
+    {
+        statUpgradePnl.SetActive(true);
+        LoadPlayerStat(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+    }
+
+    public void ShowSkillUpgrade()
+    {
+        upgradePnl.SetActive(true);
+        LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id]);
+    }
+
+    public void LoadPlayerUpgrade(Character c)
+    {
+        avatarUpgrade.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                        .avatarFullPlayer[c.id].listSprite[CheckState(c)];
+        namePlayer.text = c.name;
+        ShowStar(c.currentStar, c.maxStar, listStar);
+
+        int i = 0;
+        if (c.listSkill.Count == 3)
+        {
+            ShopManager.Instance.lastSkillPnl.SetActive(false);
+        }
+        else if (c.listSkill.Count == 4)
+        {
+            ShopManager.Instance.lastSkillPnl.SetActive(true);
+        }
+        foreach (SkillObject skillObject in listSkill)
+        {
+            if (i < c.listSkill.Count)
+            {
+                skillObject.skilImg.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                .skillPlayer[c.id].listSprite[i];
+                skillObject.nameTxt.text = c.listSkill[i].name;
+                skillObject.damageTxt.text = c.listSkill[i].damage.ToString();
+                skillObject.coinUpgrade.text = c.listSkill[i].coinUpgrade.ToString();
+                skillObject.percentLevel.text = c.listSkill[i].level + "/" + c.listSkill[i].maxLevel;
+                i++;
+            }
+        }
+    }
+
+    public int CheckState(Character c)
+    {
+        if (c.stateLevel == LEVEL.NORMAL)
+        {
+            return 0;
+        }
+        else if (c.stateLevel == LEVEL.CHAMP)
+        {
+            return 1;
+        }
+        else
+            return 2;
+    }
+
+    void ShowStar(int num, int maxNum, GameObject[] list)
+    {
+        foreach (GameObject a in list)
+        {
+            a.SetActive(true);
+        }
+        int i = 0;
+        foreach (GameObject a in list)
+        {
+            if (i >= num)
+            {
+                a.SetActive(false);
+            }
+            i++;
+        }
+    }
+
+    public void NextPlayer()
+    {
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.NextPlayer();
+        LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+    }
+
+    public void BackPlayer()
+    {
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.BackPlayer();
+        LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+    }
+    public void UpgradeSkill1()
+    {
+        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[0].coinUpgrade)
+        {
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[0].level
+                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                currentChar.listSkill[0].maxLevel)
+            {
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
+                    listSkill[0].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[0].addDamage;
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[0].level++;
+                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                currentChar.listSkill[0].coinUpgrade);
+            }
+            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            UpdateAllCoin();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
+            UpdateBoardChar();
+        }
+        else
+        {
+            alertPnl.SetActive(true);
+        }
+    }
+
+    public void UpgradeSkill2()
+    {
+        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            currentChar.listSkill[1].coinUpgrade)
+        {
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[1].level
+                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[1].maxLevel)
+            {
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
+                    listSkill[1].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[1].addDamage;
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[1].level++;
+                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    currentChar.listSkill[1].coinUpgrade);
+            }
+            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            UpdateAllCoin();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
+            UpdateBoardChar();
+        }
+        else
+        {
+            alertPnl.SetActive(true);
+        }
+    }
+
+    public void UpgradeSkill3()
+    {
+        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].coinUpgrade)
+        {
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
+                charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].level
+                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].maxLevel)
+            {
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
+                    listSkill[2].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[2].addDamage;
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].level++;
+                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    currentChar.listSkill[2].coinUpgrade);
+            }
+            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            UpdateAllCoin();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
+            UpdateBoardChar();
+        }
+        else
+        {
+            alertPnl.SetActive(true);
+        }
+    }
+
+    public void UpgradeSkill4()
+    {
+        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
+            charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].coinUpgrade)
+        {
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].level
+                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].maxLevel)
+            {
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
+                    charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
+                    listSkill[3].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[3].addDamage;
+                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].level++;
+                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                    currentChar.listSkill[3].coinUpgrade);
+            }
+            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            UpdateAllCoin();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
+            UpdateBoardChar();
+        }
+        else
+        {
+            alertPnl.SetActive(true);
+        }
+    }
+
+    public void UpdateAllCoin()
+    {
+        coinTxt.text = CoinManager.Instance.Coins.ToString();
+        diamondTxt.text = CoinManager.Instance.Diamons.ToString();
+    }
+
+    public void CheckCoinForTrade()
+    {
+        if (CoinManager.Instance.Diamons >= 20)
+        {
+            CoinManager.Instance.RemoveDiamons(20);
+            CoinManager.Instance.AddCoins(200);
+            UpdateAllCoin();
+        }
+    }
+
+    private void SaveDataBase()
+    {
+        DataText = JsonUtility.ToJson(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar);
+        PlayerPrefs.SetString(KEY.KEY_CHAR, DataText);
+    }
+
+    private void ReadDataBase()
+    {
+        DataText = PlayerPrefs.GetString(KEY.KEY_CHAR);
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar = new ListChar();
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar =
+            JsonUtility.FromJson<ListChar>(DataText);
+    }
+
+    public void ButtonClickSound()
+    {
+        SoundManager.Instance.PlaySound(SoundManager.Instance.button, true, 1);
+    }
+
+    public void LoadSceenMenu()
+    {
+        SceneManager.LoadScene("Menu");
+    }
+}

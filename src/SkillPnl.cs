@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SkillPnl : MonoBehaviour
+{
+    public SkillPnl()
+    {
+
+    }
+    void Start ()
+    {
+	
+	}
+	
+	void Update ()
+    {
+        
+    }
+}

@@ -1,0 +1,469 @@
+using UnityEngine;
+using UnityEngine.UI;
+using SgLib;
+using UnityEngine.SceneManagement;
+
+public class UIManager : ManualSingletonMono<UIManager>
+{
+    [Header("Main Canvas")]
+    public GameObject mainCanvas;
+
+    [Header("StartUI")]
+    public GameObject startUI;
+    public GameObject settingUI;
+
+    [Header("StageUI")]
+    public GameObject stageUI;
+    public GameObject btnLeft;
+    public GameObject btnRight;
+    public Text numUniversalTxt;
+
+    [Header("MapUI")]
+    public GameObject mapUI;
+    public Text numPlanetTxt;
+    public GameObject selectBtn;
+    public Image backgroundMap;
+    public Slider percentComplete;
+    public Text percentTxt;
+
+    //PopupMapInfo
+    [Header("Popup Map Info")]
+    public GameObject popupMapInfo;
+    public Image[] starsListInfo;
+    public Text numMapTxt;
+    public Image bgMapInfoImg;
+    public Image bossMapInfoImg;
+    public Image underKi;
+    public Image frontKi;
+
+    //char to choose
+    [Header("ChoosePlayer")]
+    public GameObject choosePlayerUI;
+    public Image playerAvatar;
+    public Text namePlayerTxt;
+
+    //Setting UI
+    [Header("SettingUI")]
+    public Slider soundSld;
+    public Slider musicSld;
+
+    public AudioSource audioSource;
+    public SpriteRenderer spr;
+
+    // Use this for initialization
+    void Start()
+    {
+        audioSource = SoundManager.Instance.AudioSource;
+
+        audioSource.volume = MusicValue;
+        musicSld.value = audioSource.volume;
+        spr = spr.GetComponent<SpriteRenderer>();
+        backgroundMap = backgroundMap.GetComponent<Image>();
+
+        Reset();
+        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlanet == true)
+        {
+            PlayBtnClicked();
+            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlanet = false;
+        }
+        else if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChooseStage)
+        {
+            ShowMapUI();
+            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChooseStage = false;
+        }
+        else if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlayer == true)
+        {
+            LoadPopUpChoose();
+            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlayer = false;
+        }
+        else
+        {
+            ShowStartUI();
+        }
+        SoundManager.Instance.PlayMusic(SoundManager.Instance.background, true);
+        bgMapInfoImg = bgMapInfoImg.GetComponent<Image>();
+        bossMapInfoImg = bossMapInfoImg.GetComponent<Image>();
+    }
+
+    void Update()
+    {
+        audioSource.volume = musicSld.value;
+    }
+
+    void Reset()
+    {
+        startUI.SetActive(false);
+        stageUI.SetActive(false);
+        mapUI.SetActive(false);
+        settingUI.SetActive(false);
+        choosePlayerUI.SetActive(false);
+
+        ManualSingletonMono<StageManager>.Instance.CreateAllEarth();
+    }
+
+    public void ShowStartUI()
+    {
+        startUI.SetActive(true);
+    }
+
+    public void PlayBtnClicked()
+    {
+        startUI.SetActive(false);
+        stageUI.SetActive(true);
+        btnRight.SetActive(true);
+        btnLeft.SetActive(false);
+
+        ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet = 0;
+        SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+
+        spr.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[0];
+
+        ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
+        LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+    }
+
+    public void LoadShopSceen()
+    {
+        SceneManager.LoadScene("Shop1");
+    }
+
+    public void LoadSceenPlay()
+    {
+        SoundManager.Instance.StopMusic();
+        SceneManager.LoadScene("PlayTest");
+    }
+
+    public void HideSettingUI()
+    {
+        settingUI.SetActive(false);
+    }
+
+    public void LoadPercentSlider(float amount)
+    {
+        percentTxt.text = amount + "%";
+        percentComplete.maxValue = 100;
+        percentComplete.value = amount;
+    }
+
+    public void BackBtnClicked()
+    {
+        if (mapUI.activeSelf == true)
+        {
+            mapUI.SetActive(false);
+        }
+        else if (stageUI.activeSelf == true)
+        {
+            stageUI.SetActive(false);
+            startUI.SetActive(true);
+        }
+    }
+
+    public void SelectBtn()
+    {
+        ShowMapUI();
+    }
+
+    public void ShowMapUI()
+    {
+        mapUI.SetActive(true);
+
+        numPlanetTxt.text = "Universal " + (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+
+        backgroundMap.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+
+        ManualSingletonMono<StageManager>.Instance.CreateAllStage();
+    }
+
+    public void BackBtnMapClicked()
+    {
+        mapUI.SetActive(false);
+        stageUI.SetActive(true);
+
+        SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+
+        ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
+        LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+    }
+
+    //hien GUI
+    public void LoadPopUpChoose()
+    {
+        choosePlayerUI.SetActive(true);
+
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[0];
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar = 0;
+
+        playerAvatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.avatarFullPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]
+                                .listSprite[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.CheckPlayer()];
+        namePlayerTxt.text = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].name;
+        ChangKiFollowPlayer();
+    }
+
+    public void ChangKiFollowPlayer()//chinh ki phia sau
+    {
+        int num = CheckEffect(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+
+        if (num == 0)
+        {
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 4 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 5)
+            {
+                underKi.gameObject.SetActive(true);
+                frontKi.gameObject.SetActive(true);
+                underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+            }
+            else
+            {
+                underKi.gameObject.SetActive(false);
+                frontKi.gameObject.SetActive(false);
+
+            }
+        }
+        else
+        {
+            underKi.gameObject.SetActive(true);
+            frontKi.gameObject.SetActive(true);
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 0 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 1)
+            {
+                if (num >= 1)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                }
+            }
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 8 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 9)
+            {
+                if (num == 1)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                }
+                else if (num == 2)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                }
+                else if (num == 3)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[5];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[5];
+                }
+            }
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 4 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 5)
+            {
+                if (num == 0)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                }
+                else if (num == 1)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[2];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[2];
+                }
+                else if (num == 2)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[6];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[6];
+                }
+            }
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 7 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 2 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 6)
+            {
+                if (num == 1)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                }
+                else if (num >= 2)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
+                }
+            }
+            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 3)
+            {
+                if (num == 1)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                }
+                else if (num >= 2)
+                {
+                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
+                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
+                }
+            }
+        }
+    }
+
+    public int CheckEffect(Character c)
+    {
+        if (c.stateLevel == LEVEL.NOMAL) return 0;
+        if (c.stateLevel == LEVEL.CHAMP) return 1;
+        return 2;
+    }
+
+    public void ChangePlayerLeft()
+    {
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.BackPlayer();
+        playerAvatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.avatarFullPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSprite[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.CheckPlayer()];
+        namePlayerTxt.text = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].name;
+        ChangKiFollowPlayer();
+    }
+
+    public void ChangePlayerRight()
+    {
+        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.NextPlayer();
+        playerAvatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.avatarFullPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSprite[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.CheckPlayer()];
+        namePlayerTxt.text = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].name;
+        ChangKiFollowPlayer();
+    }
+
+    public void PopupInfoMapShow()
+    {
+        popupMapInfo.SetActive(true);
+
+        numMapTxt.text = "Stage " + (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage + 1);
+
+        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage + 1 < ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listStage.listPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].listStage.Count)
+        {
+            bossMapInfoImg.gameObject.SetActive(false);
+        }
+        else
+        {
+            bossMapInfoImg.gameObject.SetActive(true);
+            bossMapInfoImg.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.boss[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+        }
+        bgMapInfoImg.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.mainBG[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].listSprite[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage];
+        ShowStartMapInfo(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].listMap[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage]);
+    }
+
+    private void ShowStartMapInfo(Map s)
+    {
+        if (s.state != State.COMPLETED)
+        {
+            foreach (Image item in starsListInfo)
+            {
+                item.GetComponent<Image>().color = Color.black;
+            }
+        }
+        else
+        {
+            foreach (Image item in starsListInfo)
+            {
+                item.GetComponent<Image>().color = Color.white;
+            }
+        }
+    }
+    public void ButtonClickSound()
+    {
+        SoundManager.Instance.PlaySound(SoundManager.Instance.coin, true, 1f);
+    }
+    public void SlideLeft()
+    {
+        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1 < ManualSingletonMono<StageManager>.Instance.listLoadStage.listPlanet.Count)
+        {
+            ManualSingletonMono<StageManager>.Instance.EarthMoveLeft(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
+            ManualSingletonMono<StageManager>.Instance.EarthMoveMid(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1]);
+            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet += 1;
+            ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
+            LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+
+            SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+
+            spr.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+
+            btnLeft.SetActive(true);
+            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1 == ManualSingletonMono<StageManager>.Instance.listLoadStage.listPlanet.Count)
+            {
+                btnRight.SetActive(false);
+            }
+
+            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].state == State.NONE)
+            {
+                selectBtn.SetActive(false);
+            }
+            else
+            {
+                selectBtn.SetActive(true);
+            }
+        }
+    }
+    public void SlideRight()
+    {
+        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet - 1 >= 0)
+        {
+            ManualSingletonMono<StageManager>.Instance.EarthMoveRight(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
+            ManualSingletonMono<StageManager>.Instance.EarthMoveMid(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet - 1]);
+            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet -= 1;
+            ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
+            LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+
+            SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+
+            spr.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+            btnRight.SetActive(true);
+            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet - 1 < 0)
+            {
+                btnLeft.SetActive(false);
+            }
+
+            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].state == State.NONE)
+            {
+                selectBtn.SetActive(false);
+            }
+            else
+            {
+                selectBtn.SetActive(true);
+            }
+        }
+    }
+
+    void SetTextUniversal(int num)
+    {
+        numUniversalTxt.text = "Universal " + num;
+    }
+
+    public void MuteMusic()
+    {
+        musicSld.value = 0;
+    }
+
+    public void SaveMusicValue()
+    {
+        PlayerPrefs.SetFloat(KEY.KEY_SOUND, musicSld.value);
+    }
+
+    public float MusicValue
+    {
+        get
+        {
+            if (!PlayerPrefs.HasKey(KEY.KEY_SOUND))
+            {
+                PlayerPrefs.SetFloat(KEY.KEY_SOUND, 1f);
+            }
+            return (PlayerPrefs.GetFloat(KEY.KEY_SOUND));
+        }
+        set
+        {
+            if (value != PlayerPrefs.GetFloat(KEY.KEY_SOUND))
+                PlayerPrefs.SetFloat(KEY.KEY_SOUND, value);
+        }
+    }
+
+    public void UnMuteMusic()
+    {
+        musicSld.value = 1;
+    }
+
+    public void ToggleSound()
+    {
+        SoundManager.Instance.ToggleMute();
+    }
+
+    public void ToggleMusic()
+    {
+        SoundManager.Instance.ToggleMusic();
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class particleScaletime : MonoBehaviour
+{
+    void Update()
+    {
+    }
+}
