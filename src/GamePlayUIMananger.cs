@@ -129,6 +129,7 @@ public class GamePlayUIMananger : ManualSingletonMono<GamePlayUIMananger>
 
         // Needs a main background sprite for every stage index of the current planet.
         mainBG.sprite = SpriteManager.Instance.mainBG[StageController.Instance.currentPlanet].listSprite[StageController.Instance.currentStage];
+        LoadDauText();
     }
 
     public void LoadMenuSceen()

@@ -12,6 +12,27 @@ public class GlobalDefine
 }
 
 /// <summary>
+/// Progress of a planet or map. Saved as a number, so the order must not change.
+/// </summary>
+public enum State
+{
+    NONE,
+    LOCKED,
+    UNLOCKED,
+    COMPLETED
+}
+
+/// <summary>
+/// A fighter's level, raised by ShopManager.CheckStat. Saved as a number.
+/// </summary>
+public enum LEVEL
+{
+    NORMAL,
+    CHAMP,
+    SUPER
+}
+
+/// <summary>
 /// These [Serializable] classes are stored through JsonUtility, which matches public fields by
 /// name. Renaming a field loses its saved value.
 /// </summary>

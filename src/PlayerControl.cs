@@ -187,7 +187,7 @@ public class PlayerControl : ManualSingletonMono<PlayerControl>
         {
             gameOverStarted = true;
             die = true;
-            callSpawn = true;
+            GamePlayUIMananger.Instance.callSpawn = true;
             StartCoroutine(PushGameOverPanel());
         }
     }
@@ -268,7 +268,7 @@ public class PlayerControl : ManualSingletonMono<PlayerControl>
 
     public int CheckEffect(Character c)
     {
-        if (c.stateLevel == LEVEL.SSJ)
+        if (c.stateLevel == LEVEL.NORMAL)
         {
             return 0;
         }

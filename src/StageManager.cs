@@ -83,6 +83,7 @@ public class StageManager : ManualSingletonMono<StageManager>
 
             CharacterData.Instance.SaveDataBase();
             CharacterData.Instance.SaveDataBaseBoss();
+            SaveAllListPlanet();
 
             isFirst = 1;
             PlayerPrefs.SetInt(KEY.KEY_ISFIRST, isFirst);
@@ -96,6 +97,8 @@ public class StageManager : ManualSingletonMono<StageManager>
         StageController.Instance.ReadDataPlayer();
         CharacterData.Instance.ReadDataBase();
         CharacterData.Instance.ReadDataBaseBoss();
+        StageController.Instance.ReadDauData();
+        LoadAllListPlanet();
     }
 
     public void CreateAllEarth()

@@ -298,7 +298,7 @@ public class UIManager : ManualSingletonMono<UIManager>
 
     public int CheckEffect(Character c)
     {
-        if (c.stateLevel == LEVEL.NOMAL) return 0;
+        if (c.stateLevel == LEVEL.NORMAL) return 0;
         if (c.stateLevel == LEVEL.CHAMP) return 1;
         return 2;
     }

@@ -4,7 +4,7 @@ public class effKamecontrol : MonoBehaviour
 {
     void OnEnable()
     {
-        if (transform.parent.GetComponent<PlayerControl>()._sai == HE.CA)
+        if (transform.parent.GetComponent<PlayerControl>()._sai == PlayerControl.saiyan.nor)
         {
             GetComponent<SpriteRenderer>().color = new Color(0.76f, 0.89f, 1f, 1);
         }

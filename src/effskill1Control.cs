@@ -4,7 +4,7 @@ public class effskill1Control : MonoBehaviour
 {
     void OnEnable()
     {
-        if (GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>()._sai == HE.CA)
+        if (GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>()._sai == PlayerControl.saiyan.nor)
         {
             GetComponent<ParticleSystem>().startColor = new Color(0.76f, 0.89f, 1f, 1);
         }

@@ -74,7 +74,7 @@ public class enemyControl : MonoBehaviour
                 if (PlayerControl.countUFO == StageController.Instance.stageNow.maxUfo
                     && StageController.Instance.stageNow.id + 1 != StageController.Instance.listStage.listPlanet[StageController.Instance.currentPlanet].listStage.Count)
                 {
-                    PlayerControl.Instance.callSpawn = true;
+                    GamePlayUIMananger.Instance.callSpawn = true;
                     StageController.Instance.UnlockNextStageOnList(StageController.Instance.currentPlanet, StageController.Instance.currentStage);
                     StageController.Instance.GoNextStage();
                 }

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using SgLib;
 
 public class SpawmBoss : ManualSingletonMono<SpawmBoss>
 {
@@ -44,6 +45,7 @@ public class SpawmBoss : ManualSingletonMono<SpawmBoss>
         yield return new WaitForSeconds(4);
         PanelEff.SetActive(false);
         var bos = Instantiate(Boss[0], transform.position, Quaternion.identity);
+        bos.name = Boss[0].name;
         var script = bos.GetComponent<enemyControl>();
         var scriptNew = bos.GetComponent<BossControl>();
         countboss += 1;
