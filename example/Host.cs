@@ -55,7 +55,7 @@ public static class Host
             case "set" when words.Length == 3 && hasNumber:
                 return Set(words[1], number) ? "" : "no slider " + words[1] + Environment.NewLine;
         }
-        return "unknown command: " + line + Environment.NewLine + Help + Environment.NewLine;
+        return "unknown command: " + line + " (" + Help + ")" + Environment.NewLine;
     }
 
     static bool Named(GameObject go, string name) => go.name == name || go.name == name + "(Clone)";
