@@ -130,6 +130,8 @@ public class BattleTests : GameTest
     {
         Fighters[0].health = 100000f;
         Battle();
+        Wait(10f);
+        Assert.Null(GameObject.Find("ufo1"));
         enemyControl saucer = Saucer();
         Assert.Equal(300f, saucer.heart);
         Assert.Equal(40f, saucer.dame);

@@ -51,7 +51,9 @@ public class ShopTests : GameTest
         Assert.Equal(Roster + "/avatar: sprite=avatarPlayer[1][0]", Lines(Roster + "/avatar")[1]);
         Assert.Contains("clip=listPlayerSound[1].unlock", Screen);
         Assert.NotNull(Line("Canvas/gotPnl/gotImg"));
-        Wait(2.05f);
+        Wait(0.35f);
+        Assert.Equal(1f, GameObject.Find("gotPnl").transform.localScale.x, 2);
+        Wait(1.7f);
         Assert.Null(Line("Canvas/gotPnl/gotImg"));
     }
 
