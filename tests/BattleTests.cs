@@ -165,11 +165,11 @@ public class BattleTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Wait(4f);
         enemyControl boss = GameObject.Find("boss1").GetComponent<enemyControl>();
-        Assert.Equal("Canvas/sprpar/hpBarBoss: value=500/500", Line("Canvas/sprpar/hpBarBoss"));
+        Assert.Equal("Canvas/sprpar/hpBarBoss: value=300/300", Line("Canvas/sprpar/hpBarBoss"));
         Wait(3f);
         Assert.Contains(boss.transform.position.y, new[] { 1.5f, -0.3f, -2.1f });
         Assert.InRange(boss.transform.position.x, 3.9f, 6f);
-        boss.hit(500f);
+        boss.hit(300f);
         Wait(0.05f);
         Assert.Equal(100, GameObject.Find("coinsbig(Clone)").GetComponent<daucontrol>().numAdd);
         Assert.Equal(1, PlayerControl.countBossdie);

@@ -195,6 +195,6 @@ public class RuleTests : GameTest
             }
         }
         Assert.NotEmpty(seen);
-        Assert.All(seen, s => Assert.Contains(s, new[] { "skilufo=11", "skilufo=8.8", "listSkillBoss[0][1](Clone)=55", "listSkillBoss[0][2](Clone)=72" }));
+        Assert.All(seen, s => Assert.Contains(s, new[] { "skilufo=5.5", "skilufo=4.4", "listSkillBoss[0][1](Clone)=27.5", "listSkillBoss[0][2](Clone)=36" }));
     }
 }
