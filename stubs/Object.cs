@@ -29,8 +29,6 @@ namespace UnityEngine
 
         public override int GetHashCode() => id;
 
-        public override string ToString() => name;
-
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, null);

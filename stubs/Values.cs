@@ -27,8 +27,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Vector3
@@ -61,8 +59,6 @@ namespace UnityEngine
 
         /// <summary>The inverse of Scale; a zero scale gives 0 on that axis.</summary>
         internal static Vector3 Unscale(Vector3 a, Vector3 b) => new Vector3(b.x == 0 ? 0 : a.x / b.x, b.y == 0 ? 0 : a.y / b.y, b.z == 0 ? 0 : a.z / b.z);
-
-        public override string ToString() => $"({x}, {y}, {z})";
     }
 
     public struct Quaternion
@@ -92,8 +88,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Color c && this == c;
 
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-
-        public override string ToString() => $"({r}, {g}, {b}, {a})";
     }
 
     public struct Bounds
