@@ -21,6 +21,13 @@ static class Build
 
     public static GameObject Obj(string name, GameObject parent, bool active = true) => Obj(name, parent.transform, active);
 
+    /// <summary>Marks the panel as covering the screen: while it is up, taps reach only its own buttons.</summary>
+    public static GameObject Cover(GameObject panel)
+    {
+        panel.AddComponent<CoveringPanel>();
+        return panel;
+    }
+
     /// <summary>A template that is never in the scene; its children are made with Obj under it.</summary>
     public static GameObject Prefab(string name, string tag = "Untagged", string sprite = null)
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -60,10 +61,23 @@ public static class Host
 
     static bool Named(GameObject go, string name) => go.name == name || go.name == name + "(Clone)";
 
-    /// <summary>Taps the n-th active, interactable button on an object of that name, in hierarchy order.</summary>
+    static bool On(GameObject go, GameObject panel) => go == panel || (go.transform.parent != null && On(go.transform.parent.gameObject, panel));
+
+    /// <summary>
+    /// Active objects of that name that a tap reaches. A covering panel catches every tap, so while
+    /// one is up only the objects on the front one (the last drawn) are reached.
+    /// </summary>
+    static IEnumerable<GameObject> Reachable(string name)
+    {
+        List<GameObject> active = Engine.ActiveObjects();
+        GameObject front = active.LastOrDefault(go => go.GetComponent<CoveringPanel>() != null);
+        return active.Where(go => Named(go, name) && (front == null || On(go, front)));
+    }
+
+    /// <summary>Taps the n-th reachable, interactable button on an object of that name, in hierarchy order.</summary>
     public static bool Click(string name, int n = 0)
     {
-        Button button = Engine.ActiveObjects().Where(go => Named(go, name)).Select(go => go.GetComponent<Button>())
+        Button button = Reachable(name).Select(go => go.GetComponent<Button>())
             .Where(b => b != null && b.enabled && b.interactable).Skip(n).FirstOrDefault();
         if (button == null)
         {
@@ -77,7 +91,7 @@ public static class Host
     /// <summary>Drags the slider on that object to the value.</summary>
     public static bool Set(string name, float value)
     {
-        Slider slider = Engine.ActiveObjects().Where(go => Named(go, name)).Select(go => go.GetComponent<Slider>()).FirstOrDefault(s => s != null);
+        Slider slider = Reachable(name).Select(go => go.GetComponent<Slider>()).FirstOrDefault(s => s != null);
         if (slider == null)
         {
             return false;
@@ -86,4 +100,9 @@ public static class Host
         Step();
         return true;
     }
+}
+
+/// <summary>Marks a panel that the game shows over the screen as a popup or an end screen.</summary>
+public class CoveringPanel : MonoBehaviour
+{
 }

@@ -113,7 +113,7 @@ public static partial class Scenes
         stages.contentStage = Obj("contentStage", map).transform;
         Btn(map, "BackBtnMapClicked", ui.BackBtnMapClicked);
 
-        GameObject popup = ui.popupMapInfo = stages.popupStage = Obj("popupMapInfo", map);
+        GameObject popup = ui.popupMapInfo = stages.popupStage = Cover(Obj("popupMapInfo", map));
         ui.numMapTxt = Label(popup, "numMapTxt");
         ui.bgMapInfoImg = Img(popup, "bgMapInfoImg");
         ui.bossMapInfoImg = Img(popup, "bossMapInfoImg");
@@ -121,7 +121,7 @@ public static partial class Scenes
         Btn(popup, "LoadPopUpChoose", ui.LoadPopUpChoose);
         OpenClose(map, popup, "popupMapInfo");
 
-        GameObject choose = ui.choosePlayerUI = Obj("choosePlayerUI", canvas);
+        GameObject choose = ui.choosePlayerUI = Cover(Obj("choosePlayerUI", canvas));
         ui.underKi = Img(choose, "underKi");
         ui.playerAvatar = Img(choose, "playerAvatar");
         ui.frontKi = Img(choose, "frontKi");

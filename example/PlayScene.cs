@@ -73,7 +73,7 @@ public static partial class Scenes
         ui.imgDauxanh = Img(ui.dauxanhBtn.gameObject, "imgDauxanh", "imgDauxanh");
         ui.txtNumXanh = Label(ui.dauxanhBtn.gameObject, "txtNumXanh");
 
-        GameObject help = Obj("tutorial", canvas, false);
+        GameObject help = Cover(Obj("tutorial", canvas, false));
         help.AddComponent<tutorial>().panelplay = controls;
         Btn(help, "tab1", help.GetComponent<tutorial>().tab1);
         OpenClose(canvas, help, "tutorial", true, false);
@@ -158,7 +158,7 @@ public static partial class Scenes
     /// <summary>The win and game-over panels share the after-battle buttons.</summary>
     static GameObject AfterBattle(GameObject canvas, GamePlayUIMananger ui, string name)
     {
-        GameObject panel = Obj(name, canvas, false);
+        GameObject panel = Cover(Obj(name, canvas, false));
         Btn(panel, "LoadMenuSceen", ui.LoadMenuSceen);
         Btn(panel, "ReloadSceen", ui.ReloadSceen);
         Btn(panel, "CharShow", ui.CharShow);

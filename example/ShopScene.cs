@@ -30,7 +30,7 @@ public static partial class Scenes
         Btn(ui, "ButtonClickSound", shop.ButtonClickSound);
         Btn(ui, "LoadSceenMenu", shop.LoadSceenMenu);
 
-        shop.gotPnl = Obj("gotPnl", canvas, false);
+        shop.gotPnl = Cover(Obj("gotPnl", canvas, false));
         shop.gotPnl.AddComponent<lbeffgift>();
         Img(shop.gotPnl, "gotImg", "gotImg");
         shop.timeShowGotPnl = 2f;
@@ -71,7 +71,7 @@ public static partial class Scenes
         Btn(stat, "UpgradeManaBtnCicked", shop.UpgradeManaBtnCicked);
         OpenClose(canvas, stat, "statUpgradePnl");
 
-        shop.alertPnl = Obj("alertPnl", canvas, false);
+        shop.alertPnl = Cover(Obj("alertPnl", canvas, false));
         Img(shop.alertPnl, "alertImg", "alertImg");
         OpenClose(canvas, shop.alertPnl, "alertPnl");
     }

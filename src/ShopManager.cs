@@ -123,6 +123,7 @@ public class ShopManager : ManualSingletonMono<ShopManager>
                     statBtn.SetActive(true);
                     skillBtn.SetActive(true);
                     unlockBtn.SetActive(false);
+                    priceImg.SetActive(false);
                 }
                 else
                 {
@@ -200,7 +201,6 @@ public class ShopManager : ManualSingletonMono<ShopManager>
             statBtn.SetActive(true);
             skillBtn.SetActive(true);
             SaveDataBase();
-            ReadDataBase();
             UpdateAllCoin();
             StartCoroutine(ShowGotPlayer(timeShowGotPnl));
         }
@@ -434,7 +434,6 @@ public class ShopManager : ManualSingletonMono<ShopManager>
             listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
             UpdateAllCoin();
             ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
             UpdateBoardChar();
         }
         else
@@ -465,7 +464,6 @@ public class ShopManager : ManualSingletonMono<ShopManager>
                 listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
             UpdateAllCoin();
             ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
             UpdateBoardChar();
         }
         else
@@ -496,7 +494,6 @@ public class ShopManager : ManualSingletonMono<ShopManager>
                 listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
             UpdateAllCoin();
             ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
             UpdateBoardChar();
         }
         else
@@ -527,7 +524,6 @@ public class ShopManager : ManualSingletonMono<ShopManager>
                 listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
             UpdateAllCoin();
             ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.ReadDataBase();
             UpdateBoardChar();
         }
         else

@@ -24,13 +24,17 @@ public class StageController : ManualSingletonMonoDontDestroyOnLoad<StageControl
     {
 
         // The last stage of a planet wraps to stage 0 of the next planet. With 3 stages,
-        // currentStage 2 becomes planet + 1, stage 0.
+        // currentStage 2 becomes planet + 1, stage 0. After the last planet, the boss stage stays.
         if (currentStage + 1 == listStage.listPlanet[currentPlanet].listStage.Count)
         {
             Debug.Log("Go in here");
             GamePlayUIMananger.Instance.callSpawn = true;
-            currentStage = 0;
-            currentPlanet += 1;
+            if (currentPlanet + 1 < listStage.listPlanet.Count)
+            {
+                currentStage = 0;
+                currentPlanet += 1;
+                stageNow = listStage.listPlanet[currentPlanet].listStage[currentStage];
+            }
             StartCoroutine(DelayLoadSceen());
 
             StageController.Instance.isChoosePlanet = true;
@@ -89,7 +93,7 @@ public class StageController : ManualSingletonMonoDontDestroyOnLoad<StageControl
                                 {
                                     UnlockNextPlanetOnList(idPlanet);
                                 }
-                                else
+                                else if (p.listMap[d + 1].state != State.COMPLETED)
                                 {
                                     p.listMap[d + 1].state = State.UNLOCKED;
                                 }
@@ -123,9 +127,15 @@ public class StageController : ManualSingletonMonoDontDestroyOnLoad<StageControl
                 if (p.id == id + 1)
                 {
 
-                    // The next planet's listMap must not be empty.
-                    p.listMap[0].state = State.UNLOCKED;
-                    p.state = State.UNLOCKED;
+                    // The next planet's listMap must not be empty. What is COMPLETED stays so.
+                    if (p.listMap[0].state != State.COMPLETED)
+                    {
+                        p.listMap[0].state = State.UNLOCKED;
+                    }
+                    if (p.state != State.COMPLETED)
+                    {
+                        p.state = State.UNLOCKED;
+                    }
 
                 }
             }

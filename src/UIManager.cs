@@ -112,6 +112,12 @@ public class UIManager : ManualSingletonMono<UIManager>
         stageUI.SetActive(true);
         btnRight.SetActive(true);
         btnLeft.SetActive(false);
+        selectBtn.SetActive(true);
+        foreach (GameObject planet in ManualSingletonMono<StageManager>.Instance.listPlanetBtn)
+        {
+            ManualSingletonMono<StageManager>.Instance.EarthMoveRight(planet);
+        }
+        ManualSingletonMono<StageManager>.Instance.EarthMoveMid(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[0]);
 
         ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet = 0;
         SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);

@@ -65,6 +65,15 @@ public class MenuTests : GameTest
         Click("BackBtnClicked");
         Assert.NotNull(Line("Canvas/startUI/PlayBtnClicked"));
         Assert.Null(Line("Canvas/stageUI/spr"));
+        Click("PlayBtnClicked");
+        Click("SlideLeft");
+        Click("SlideLeft");
+        Click("BackBtnClicked");
+        Click("PlayBtnClicked");
+        Assert.NotNull(Line("Canvas/stageUI/SelectBtn"));
+        Assert.EndsWith("pos=(0, 0)", Lines("simpleBtn(Clone)")[0]);
+        Assert.EndsWith("pos=(8, 0)", Lines("simpleBtn(Clone)")[1]);
+        Assert.EndsWith("pos=(8, 0)", Lines("simpleBtn(Clone)")[2]);
     }
 
     [Fact]
@@ -99,6 +108,9 @@ public class MenuTests : GameTest
         Assert.Equal("Canvas/mapUI/popupMapInfo/bgMapInfoImg: sprite=mainBG[0][0]", Line("Canvas/mapUI/popupMapInfo/bgMapInfoImg"));
         Assert.Equal("Canvas/mapUI/popupMapInfo/starsListInfo[0]: sprite=star", Line("Canvas/mapUI/popupMapInfo/starsListInfo[0]"));
         Assert.Same(CharacterData.Instance.dataBoss.listBoss[0], CharacterData.Instance.currentBoss);
+        Assert.False(Host.Click("btn1", 3));
+        Assert.False(Host.Click("BackBtnMapClicked"));
+        Click("ClosePopupMapInfo");
         Click("btn1", 3);
         Assert.Contains("text=\"Stage 4\"", Line("Canvas/mapUI/popupMapInfo/numMapTxt"));
         Assert.Equal("Canvas/mapUI/popupMapInfo/bossMapInfoImg: sprite=boss[0]", Line("Canvas/mapUI/popupMapInfo/bossMapInfoImg"));

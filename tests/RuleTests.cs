@@ -67,6 +67,13 @@ public class RuleTests : GameTest
         stages.UnlockNextStageOnList(2, 3);
         Assert.Equal(State.COMPLETED, planets[2].state);
         Assert.Equal(3, planets.Count);
+        stages.UnlockNextStageOnList(1, 0);
+        stages.UnlockNextStageOnList(1, 3);
+        stages.UnlockNextStageOnList(0, 3);
+        Assert.Equal(State.COMPLETED, planets[1].listMap[1].state);
+        Assert.Equal(State.COMPLETED, planets[1].listMap[0].state);
+        Assert.Equal(State.COMPLETED, planets[1].state);
+        Assert.Equal(State.COMPLETED, planets[2].state);
         ListDataPlanet saved = JsonUtility.FromJson<ListDataPlanet>(PlayerPrefs.GetString(KEY.KEY_PLAYER));
         Assert.Equal(JsonUtility.ToJson(stages.listDataPlanet), JsonUtility.ToJson(saved));
     }
@@ -84,8 +91,16 @@ public class RuleTests : GameTest
         stages.GoNextStage();
         Assert.Equal(0, stages.currentStage);
         Assert.Equal(1, stages.currentPlanet);
+        Assert.Same(stages.listStage.listPlanet[1].listStage[0], stages.stageNow);
         Assert.True(stages.isChoosePlanet);
         Assert.True(GamePlayUIMananger.Instance.callSpawn);
+        stages.currentPlanet = 2;
+        stages.currentStage = 3;
+        stages.stageNow = stages.listStage.listPlanet[2].listStage[3];
+        stages.GoNextStage();
+        Assert.Equal(2, stages.currentPlanet);
+        Assert.Equal(3, stages.currentStage);
+        Assert.Same(stages.listStage.listPlanet[2].listStage[3], stages.stageNow);
     }
 
     [Fact]

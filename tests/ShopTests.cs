@@ -32,6 +32,7 @@ public class ShopTests : GameTest
         Assert.Null(Line("Canvas/shopUI/ShowStatUpgrade"));
         Click("CharButton", 0);
         Assert.Null(Line("Canvas/shopUI/UnlockBtnClicked"));
+        Assert.Null(Line("Canvas/shopUI/priceImg"));
         Assert.NotNull(Line("Canvas/shopUI/ShowStatUpgrade"));
         Assert.NotNull(Line("Canvas/shopUI/ShowSkillUpgrade"));
     }
@@ -55,6 +56,13 @@ public class ShopTests : GameTest
         Assert.Equal(1f, GameObject.Find("gotPnl").transform.localScale.x, 2);
         Wait(1.7f);
         Assert.Null(Line("Canvas/gotPnl/gotImg"));
+        CoinManager.Instance.AddCoins(750);
+        Click("CharButton", 2);
+        Click("UnlockBtnClicked");
+        Wait(2.1f);
+        Click("CharButton", 2);
+        Assert.Null(Line("Canvas/shopUI/UnlockBtnClicked"));
+        Assert.NotNull(Line("Canvas/shopUI/ShowStatUpgrade"));
     }
 
     [Fact]
@@ -105,6 +113,7 @@ public class ShopTests : GameTest
         Click("UpgradeSkill2");
         Assert.NotNull(Line("Canvas/alertPnl/CloseAlertPnl"));
         Assert.Equal(1, Saved(0).listSkill[1].level);
+        Click("CloseAlertPnl");
         Click("NextPlayer");
         Assert.Contains("Fighter 6", Line("Canvas/upgradePnl/namePlayer"));
         Assert.Null(Line("Canvas/upgradePnl/lastSkillPnl/nameTxt"));
