@@ -160,7 +160,7 @@ public class GamePlayUIMananger : ManualSingletonMono<GamePlayUIMananger>
         {
             daudoBtn.interactable = false;
         }
-        else if (StageController.Instance.numDauXanh == 0)
+        if (StageController.Instance.numDauXanh == 0)
         {
             dauxanhBtn.interactable = false;
         }

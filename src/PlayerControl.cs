@@ -437,7 +437,7 @@ public class PlayerControl : ManualSingletonMono<PlayerControl>
 
     private IEnumerator DelaySkill4()
     {
-        yield return new WaitForSeconds(timeDelaySkill3);
+        yield return new WaitForSeconds(timeDelaySkill4);
         playerAnim.SetInteger("Condition", 0);
         _stt = status.run;
     }
@@ -506,14 +506,14 @@ public class PlayerControl : ManualSingletonMono<PlayerControl>
     {
         if (col.transform.CompareTag("daumana"))
         {
-            mana += GamePlayUIMananger.Instance.manaPlayerSld.maxValue/2;
+            mana = Mathf.Min(mana + GamePlayUIMananger.Instance.manaPlayerSld.maxValue/2, GamePlayUIMananger.Instance.manaPlayerSld.maxValue);
             GamePlayUIMananger.Instance.manaPlayerSld.value = mana;
             Instantiate(Resources.Load("effDau"), transform.position, Quaternion.identity);
             Destroy(col.gameObject);
         }
         if (col.transform.CompareTag("daumau"))
         {
-            heart += GamePlayUIMananger.Instance.healthPlayerSld.maxValue / 2;
+            heart = Mathf.Min(heart + GamePlayUIMananger.Instance.healthPlayerSld.maxValue / 2, GamePlayUIMananger.Instance.healthPlayerSld.maxValue);
             GamePlayUIMananger.Instance.healthPlayerSld.value = heart;
             Instantiate(Resources.Load("effDau"), transform.position, Quaternion.identity);
             Destroy(col.gameObject);

@@ -30,7 +30,7 @@ public class Skill3Control : MonoBehaviour
         }
         else if (col.CompareTag("bulletskill"))
         {
-            Instantiate(SkillManager.Instance.effSkill1);
+            Instantiate(SkillManager.Instance.effSkill1, col.transform.position, Quaternion.identity);
             Destroy(col.gameObject);
         }
     }

@@ -55,7 +55,7 @@ public class SpawmEnemy : MonoBehaviour
                 // stage 0 it is 2.05, so a damage of 10 becomes 20.5.
                 script.dame = script.dame + script.dame * (planet + 0.05f * stage);
                 script.heart = script.heart + script.heart * (planet + 0.05f * stage);
-                enemy.name = Enemy[tmp].name;
+                enemy.name = (tmp == 0 ? Enemy : Enemy2)[StageController.Instance.currentPlanet].name;
                 if (SpawmBoss.countboss <= 3)
                 {
                     enemy.GetComponent<enemyControl>().Speed = Random.Range(enemy.GetComponent<enemyControl>().Speed - 1, enemy.GetComponent<enemyControl>().Speed + 1);

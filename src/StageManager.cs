@@ -288,6 +288,7 @@ public class StageManager : ManualSingletonMono<StageManager>
         }
         else
         {
+            bossPopupImg.SetActive(true);
             bossPopupImg.GetComponent<Image>().sprite = SpriteManager.Instance.boss[StageController.Instance.currentPlanet];
         }
         if (s.state == State.LOCKED)

@@ -10,7 +10,7 @@ public class bgMove : MonoBehaviour
         {
            transform.Translate(Vector3.left * Time.smoothDeltaTime * speed);
             if (transform.localPosition.x < -size)
-              transform.localPosition = new Vector2(transform.localPosition.x + size * 2, transform.position.y);
+              transform.localPosition = new Vector3(transform.localPosition.x + size * 2, transform.localPosition.y, transform.localPosition.z);
         }
     }
 }

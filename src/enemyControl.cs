@@ -14,6 +14,7 @@ public class enemyControl : MonoBehaviour
     public float dame;
     public float heart;
     bool move = true;
+    bool dead;
 
     // Update is called once per frame
     void Update()
@@ -42,8 +43,9 @@ public class enemyControl : MonoBehaviour
         move = false;
         Invoke("backmove", 0.3f);
 
-        if (heart <= 0)
+        if (heart <= 0 && !dead)
         {
+            dead = true;
             GameObject eShitBay = (GameObject)Instantiate(SkillManager.Instance.effShitBay, transform.position, Quaternion.identity);
             // Destroy is deferred to the end of the frame, so name, tag and position stay readable
             // below.

@@ -1,4 +1,5 @@
-// Stand-in for Unity's value types: Vector2, Vector3, Quaternion (identity only), Color and Bounds.
+// Stand-in for Unity's value types: Vector2, Vector3, Quaternion (identity only), Color and Bounds,
+// and Mathf.Min.
 using System;
 
 namespace UnityEngine
@@ -93,5 +94,10 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 size;
+    }
+
+    public static class Mathf
+    {
+        public static float Min(float a, float b) => Math.Min(a, b);
     }
 }

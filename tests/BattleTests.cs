@@ -136,6 +136,7 @@ public class BattleTests : GameTest
         Assert.Equal(300f, saucer.heart);
         Assert.Equal(40f, saucer.dame);
         saucer.hit(300f);
+        saucer.hit(300f);
         Wait(0.05f);
         Assert.Equal(1, PlayerControl.countUFO);
         Assert.True(GamePlayUIMananger.Instance.callSpawn);
@@ -201,6 +202,9 @@ public class BattleTests : GameTest
         Wait(0.05f);
         Assert.Equal(100f, player.heart);
         Assert.Equal(100f, player.mana);
+        Spawn(GameObject.Find("SpawmDau").GetComponent<SpawmDau>().dau[1], PlayerAt);
+        Wait(0.05f);
+        Assert.Equal(100f, player.heart);
         Spawn(GameObject.Find("spawmgold").GetComponent<spawmgold>().dau, PlayerAt);
         Spawn((GameObject)Resources.Load("coinsbig"), PlayerAt).GetComponent<daucontrol>().numAdd = 100;
         Wait(0.05f);
@@ -227,6 +231,10 @@ public class BattleTests : GameTest
         Assert.Equal("Canvas/panelplay/DauDoClicked: button", Line("Canvas/panelplay/DauDoClicked"));
         Assert.Equal("Canvas/panelplay/DauXanhClicked: button", Line("Canvas/panelplay/DauXanhClicked"));
         Assert.Contains("fill=0", Line("Canvas/panelplay/DauDoClicked/imgDaudo"));
+        StageController.Instance.numDauDo = 0;
+        StageController.Instance.numDauXanh = 0;
+        GamePlayUIMananger.Instance.LoadDauText();
+        Assert.Equal("Canvas/panelplay/DauXanhClicked: button disabled", Line("Canvas/panelplay/DauXanhClicked"));
     }
 
     [Fact]
