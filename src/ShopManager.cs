@@ -78,7 +78,7 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     public void CreateListChar(GameObject simple, Transform content)
     {
-        foreach (Character c in ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList)
+        foreach (Character c in CharacterData.Instance.listChar.charList)
         {
             GameObject newObj = Instantiate(simple, content);
             CharButton charBtn = newObj.GetComponent<CharButton>();
@@ -87,17 +87,17 @@ public class ShopManager : ManualSingletonMono<ShopManager>
             charBtn.nameTxt.text = c.name;
             if (c.stateLevel == LEVEL.NORMAL)
             {
-                charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                charBtn.avatar.sprite = SpriteManager.Instance
                .avatarPlayer[c.id].listSprite[0];
             }
             else if (c.stateLevel == LEVEL.CHAMP)
             {
-                charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                charBtn.avatar.sprite = SpriteManager.Instance
                .avatarPlayer[c.id].listSprite[1];
             }
             else
             {
-                charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                charBtn.avatar.sprite = SpriteManager.Instance
                .avatarPlayer[c.id].listSprite[2];
             }
 
@@ -113,12 +113,12 @@ public class ShopManager : ManualSingletonMono<ShopManager>
             }
             charBtn.GetComponent<Button>().onClick.AddListener(() =>
             {
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar = c;
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar = c.id;
+                CharacterData.Instance.currentChar = c;
+                CharacterData.Instance.posChar = c.id;
                 if (!c.isLocked)
                 {
                     avatarChoosen.gameObject.SetActive(true);
-                    avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                    avatarChoosen.sprite = SpriteManager.Instance
                         .avatarFullPlayer[c.id].listSprite[CheckState(c)];
                     statBtn.SetActive(true);
                     skillBtn.SetActive(true);
@@ -130,7 +130,7 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
                     avatarChoosen.gameObject.SetActive(true);
                     priceImg.SetActive(true);
-                    avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                    avatarChoosen.sprite = SpriteManager.Instance
                    .avatarFullPlayer[c.id].listSprite[0];
                     priceTxt.text = c.price.ToString();
                     unlockBtn.SetActive(true);
@@ -147,39 +147,39 @@ public class ShopManager : ManualSingletonMono<ShopManager>
         int i = 0;
         foreach (GameObject newObj in listCharBtn)
         {
-            if (i == ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id)
+            if (i == CharacterData.Instance.currentChar.id)
             {
                 CharButton charBtn = newObj.GetComponent<CharButton>();
-                charBtn.isLocked = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.isLocked;             
-                if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
+                charBtn.isLocked = CharacterData.Instance.currentChar.isLocked;             
+                if (CharacterData.Instance.listChar.
                     charList[i].stateLevel == LEVEL.NORMAL)
                 {
-                    charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
-                    .avatarPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].listSprite[0];
+                    charBtn.avatar.sprite = SpriteManager.Instance
+                    .avatarPlayer[CharacterData.Instance.currentChar.id].listSprite[0];
                 }
-                else if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
-                    charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].stateLevel == LEVEL.CHAMP)
+                else if (CharacterData.Instance.listChar.
+                    charList[CharacterData.Instance.currentChar.id].stateLevel == LEVEL.CHAMP)
                 {
-                    charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
-                    .avatarPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].listSprite[1];
+                    charBtn.avatar.sprite = SpriteManager.Instance
+                    .avatarPlayer[CharacterData.Instance.currentChar.id].listSprite[1];
                 }
                 else
                 {
-                    charBtn.avatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
-                    .avatarPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id].listSprite[2];
+                    charBtn.avatar.sprite = SpriteManager.Instance
+                    .avatarPlayer[CharacterData.Instance.currentChar.id].listSprite[2];
                 }
                                
                 charBtn.avatar.color = Color.white;
                 charBtn.lock_Img.gameObject.SetActive(false);                
                 unlockBtn.SetActive(false);
                 priceImg.SetActive(false);
-                int pos = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar;
-                Character c = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar;
+                int pos = CharacterData.Instance.posChar;
+                Character c = CharacterData.Instance.currentChar;
 
                 charBtn.GetComponent<Button>().onClick.AddListener(() =>
                 {
-                    ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar = c;
-                    ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar = pos;
+                    CharacterData.Instance.currentChar = c;
+                    CharacterData.Instance.posChar = pos;
                     statBtn.SetActive(true);
                     skillBtn.SetActive(true);
                 });
@@ -190,13 +190,13 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     public void UnlockBtnClicked()
     {
-        if (CoinManager.Instance.Coins >= (int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].price)
+        if (CoinManager.Instance.Coins >= (int)CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar].price)
         {
-            CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].price);
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].isLocked = false;
+            CoinManager.Instance.RemoveCoins((int)CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar].price);
+            CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar].isLocked = false;
             UpdateBoardChar();
             statBtn.SetActive(true);
             skillBtn.SetActive(true);
@@ -214,21 +214,21 @@ public class ShopManager : ManualSingletonMono<ShopManager>
     {
         gotPnl.SetActive(true);
         SoundManager.Instance.PlaySound(SoundManager.Instance.
-            listPlayerSound[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].unlock, true, 1);
+            listPlayerSound[CharacterData.Instance.posChar].unlock, true, 1);
         yield return new WaitForSeconds(time);
         gotPnl.SetActive(false);
     }
 
     public void UpgradeHealthBtnCicked()
     {
-        UpgradeHealth(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+        UpgradeHealth(CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar]);
     }
 
     public void UpgradeManaBtnCicked()
     {
-        UpgradeMana(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+        UpgradeMana(CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar]);
     }
 
     public void LoadPlayerStat(Character c)
@@ -257,7 +257,7 @@ public class ShopManager : ManualSingletonMono<ShopManager>
                 healImg.fillAmount = c.health / c.maxHealth;
                 CheckStat(c);
                 UpdateBoardChar();
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+                CharacterData.Instance.SaveDataBase();
                 UpdateAllCoin();
             }
         }
@@ -282,7 +282,7 @@ public class ShopManager : ManualSingletonMono<ShopManager>
                 manaImg.fillAmount = c.mana / c.maxMana;
                 CheckStat(c);
                 UpdateBoardChar();
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+                CharacterData.Instance.SaveDataBase();
                 UpdateAllCoin();
             }
         }
@@ -301,24 +301,24 @@ public class ShopManager : ManualSingletonMono<ShopManager>
         if (_stat >= (stat - 100) && _stat < (stat - 50))
         {
             c.stateLevel = LEVEL.CHAMP;
-            avatarStat.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+            avatarStat.sprite = SpriteManager.Instance
                 .avatarFullPlayer[c.id].listSprite[1];
-            avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+            avatarChoosen.sprite = SpriteManager.Instance
                .avatarFullPlayer[c.id].listSprite[1];
         }
         else if (_stat >= (stat - 50))
         {
             c.stateLevel = LEVEL.SUPER;
-            avatarStat.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+            avatarStat.sprite = SpriteManager.Instance
                .avatarFullPlayer[c.id].listSprite[2];
-            avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+            avatarChoosen.sprite = SpriteManager.Instance
                .avatarFullPlayer[c.id].listSprite[2];
         }
         else
         {
-            avatarStat.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+            avatarStat.sprite = SpriteManager.Instance
                .avatarFullPlayer[c.id].listSprite[0];
-            avatarChoosen.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+            avatarChoosen.sprite = SpriteManager.Instance
                .avatarFullPlayer[c.id].listSprite[0];
         }
     }
@@ -326,20 +326,20 @@ public class ShopManager : ManualSingletonMono<ShopManager>
     public void ShowStatUpgrade()
     {
         statUpgradePnl.SetActive(true);
-        LoadPlayerStat(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+        LoadPlayerStat(CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar]);
     }
 
     public void ShowSkillUpgrade()
     {
         upgradePnl.SetActive(true);
-        LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.id]);
+        LoadPlayerUpgrade(CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.currentChar.id]);
     }
 
     public void LoadPlayerUpgrade(Character c)
     {
-        avatarUpgrade.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+        avatarUpgrade.sprite = SpriteManager.Instance
                         .avatarFullPlayer[c.id].listSprite[CheckState(c)];
         namePlayer.text = c.name;
         ShowStar(c.currentStar, c.maxStar, listStar);
@@ -357,7 +357,7 @@ public class ShopManager : ManualSingletonMono<ShopManager>
         {
             if (i < c.listSkill.Count)
             {
-                skillObject.skilImg.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance
+                skillObject.skilImg.sprite = SpriteManager.Instance
                 .skillPlayer[c.id].listSprite[i];
                 skillObject.nameTxt.text = c.listSkill[i].name;
                 skillObject.damageTxt.text = c.listSkill[i].damage.ToString();
@@ -401,39 +401,39 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     public void NextPlayer()
     {
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.NextPlayer();
-        LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+        CharacterData.Instance.NextPlayer();
+        LoadPlayerUpgrade(CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar]);
     }
 
     public void BackPlayer()
     {
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.BackPlayer();
-        LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+        CharacterData.Instance.BackPlayer();
+        LoadPlayerUpgrade(CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar]);
     }
     public void UpgradeSkill1()
     {
-        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[0].coinUpgrade)
+        if (CoinManager.Instance.Coins >= CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar].listSkill[0].coinUpgrade)
         {
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[0].level
-                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+            if (CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar].listSkill[0].level
+                < CharacterData.Instance.
                 currentChar.listSkill[0].maxLevel)
             {
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
-                    listSkill[0].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[0].addDamage;
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[0].level++;
-                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                CharacterData.Instance.
+                    listChar.charList[CharacterData.Instance.posChar].
+                    listSkill[0].damage += CharacterData.Instance.currentChar.listSkill[0].addDamage;
+                CharacterData.Instance.
+                    listChar.charList[CharacterData.Instance.posChar].listSkill[0].level++;
+                CoinManager.Instance.RemoveCoins((int)CharacterData.Instance.
                 currentChar.listSkill[0].coinUpgrade);
             }
-            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            LoadPlayerUpgrade(CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar]);
             UpdateAllCoin();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            CharacterData.Instance.SaveDataBase();
             UpdateBoardChar();
         }
         else
@@ -444,26 +444,26 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     public void UpgradeSkill2()
     {
-        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+        if (CoinManager.Instance.Coins >= CharacterData.Instance.
             currentChar.listSkill[1].coinUpgrade)
         {
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[1].level
-                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[1].maxLevel)
+            if (CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar].listSkill[1].level
+                < CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar].listSkill[1].maxLevel)
             {
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
-                    listSkill[1].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[1].addDamage;
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[1].level++;
-                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                CharacterData.Instance.
+                    listChar.charList[CharacterData.Instance.posChar].
+                    listSkill[1].damage += CharacterData.Instance.currentChar.listSkill[1].addDamage;
+                CharacterData.Instance.
+                    listChar.charList[CharacterData.Instance.posChar].listSkill[1].level++;
+                CoinManager.Instance.RemoveCoins((int)CharacterData.Instance.
                     currentChar.listSkill[1].coinUpgrade);
             }
-            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            LoadPlayerUpgrade(CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar]);
             UpdateAllCoin();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            CharacterData.Instance.SaveDataBase();
             UpdateBoardChar();
         }
         else
@@ -474,26 +474,26 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     public void UpgradeSkill3()
     {
-        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-            listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].coinUpgrade)
+        if (CoinManager.Instance.Coins >= CharacterData.Instance.
+            listChar.charList[CharacterData.Instance.posChar].listSkill[2].coinUpgrade)
         {
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
-                charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].level
-                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].maxLevel)
+            if (CharacterData.Instance.listChar.
+                charList[CharacterData.Instance.posChar].listSkill[2].level
+                < CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar].listSkill[2].maxLevel)
             {
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
-                    listSkill[2].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[2].addDamage;
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[2].level++;
-                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                CharacterData.Instance.
+                    listChar.charList[CharacterData.Instance.posChar].
+                    listSkill[2].damage += CharacterData.Instance.currentChar.listSkill[2].addDamage;
+                CharacterData.Instance.
+                    listChar.charList[CharacterData.Instance.posChar].listSkill[2].level++;
+                CoinManager.Instance.RemoveCoins((int)CharacterData.Instance.
                     currentChar.listSkill[2].coinUpgrade);
             }
-            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            LoadPlayerUpgrade(CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar]);
             UpdateAllCoin();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            CharacterData.Instance.SaveDataBase();
             UpdateBoardChar();
         }
         else
@@ -504,26 +504,26 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     public void UpgradeSkill4()
     {
-        if (CoinManager.Instance.Coins >= ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
-            charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].coinUpgrade)
+        if (CoinManager.Instance.Coins >= CharacterData.Instance.listChar.
+            charList[CharacterData.Instance.posChar].listSkill[3].coinUpgrade)
         {
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].level
-                < ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].maxLevel)
+            if (CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar].listSkill[3].level
+                < CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar].listSkill[3].maxLevel)
             {
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.
-                    charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].
-                    listSkill[3].damage += ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar.listSkill[3].addDamage;
-                ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                    listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSkill[3].level++;
-                CoinManager.Instance.RemoveCoins((int)ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
+                CharacterData.Instance.listChar.
+                    charList[CharacterData.Instance.posChar].
+                    listSkill[3].damage += CharacterData.Instance.currentChar.listSkill[3].addDamage;
+                CharacterData.Instance.
+                    listChar.charList[CharacterData.Instance.posChar].listSkill[3].level++;
+                CoinManager.Instance.RemoveCoins((int)CharacterData.Instance.
                     currentChar.listSkill[3].coinUpgrade);
             }
-            LoadPlayerUpgrade(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.
-                listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+            LoadPlayerUpgrade(CharacterData.Instance.
+                listChar.charList[CharacterData.Instance.posChar]);
             UpdateAllCoin();
-            ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.SaveDataBase();
+            CharacterData.Instance.SaveDataBase();
             UpdateBoardChar();
         }
         else
@@ -550,15 +550,15 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     private void SaveDataBase()
     {
-        DataText = JsonUtility.ToJson(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar);
+        DataText = JsonUtility.ToJson(CharacterData.Instance.listChar);
         PlayerPrefs.SetString(KEY.KEY_CHAR, DataText);
     }
 
     private void ReadDataBase()
     {
         DataText = PlayerPrefs.GetString(KEY.KEY_CHAR);
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar = new ListChar();
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar =
+        CharacterData.Instance.listChar = new ListChar();
+        CharacterData.Instance.listChar =
             JsonUtility.FromJson<ListChar>(DataText);
     }
 

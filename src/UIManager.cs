@@ -61,20 +61,20 @@ public class UIManager : ManualSingletonMono<UIManager>
         backgroundMap = backgroundMap.GetComponent<Image>();
 
         Reset();
-        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlanet == true)
+        if (StageController.Instance.isChoosePlanet == true)
         {
             PlayBtnClicked();
-            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlanet = false;
+            StageController.Instance.isChoosePlanet = false;
         }
-        else if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChooseStage)
+        else if (StageController.Instance.isChooseStage)
         {
             ShowMapUI();
-            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChooseStage = false;
+            StageController.Instance.isChooseStage = false;
         }
-        else if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlayer == true)
+        else if (StageController.Instance.isChoosePlayer == true)
         {
             LoadPopUpChoose();
-            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.isChoosePlayer = false;
+            StageController.Instance.isChoosePlayer = false;
         }
         else
         {
@@ -98,7 +98,7 @@ public class UIManager : ManualSingletonMono<UIManager>
         settingUI.SetActive(false);
         choosePlayerUI.SetActive(false);
 
-        ManualSingletonMono<StageManager>.Instance.CreateAllEarth();
+        StageManager.Instance.CreateAllEarth();
     }
 
     public void ShowStartUI()
@@ -113,19 +113,19 @@ public class UIManager : ManualSingletonMono<UIManager>
         btnRight.SetActive(true);
         btnLeft.SetActive(false);
         selectBtn.SetActive(true);
-        foreach (GameObject planet in ManualSingletonMono<StageManager>.Instance.listPlanetBtn)
+        foreach (GameObject planet in StageManager.Instance.listPlanetBtn)
         {
-            ManualSingletonMono<StageManager>.Instance.EarthMoveRight(planet);
+            StageManager.Instance.EarthMoveRight(planet);
         }
-        ManualSingletonMono<StageManager>.Instance.EarthMoveMid(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[0]);
+        StageManager.Instance.EarthMoveMid(StageManager.Instance.listPlanetBtn[0]);
 
-        ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet = 0;
-        SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+        StageController.Instance.currentPlanet = 0;
+        SetTextUniversal(StageController.Instance.currentPlanet + 1);
 
-        spr.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[0];
+        spr.sprite = SpriteManager.Instance.planet[0];
 
-        ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
-        LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+        StageManager.Instance.GetCurrentPercent(StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet]);
+        LoadPercentSlider(StageManager.Instance.percentPlanet);
     }
 
     public void LoadShopSceen()
@@ -173,11 +173,11 @@ public class UIManager : ManualSingletonMono<UIManager>
     {
         mapUI.SetActive(true);
 
-        numPlanetTxt.text = "Universal " + (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+        numPlanetTxt.text = "Universal " + (StageController.Instance.currentPlanet + 1);
 
-        backgroundMap.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+        backgroundMap.sprite = SpriteManager.Instance.planet[StageController.Instance.currentPlanet];
 
-        ManualSingletonMono<StageManager>.Instance.CreateAllStage();
+        StageManager.Instance.CreateAllStage();
     }
 
     public void BackBtnMapClicked()
@@ -185,10 +185,10 @@ public class UIManager : ManualSingletonMono<UIManager>
         mapUI.SetActive(false);
         stageUI.SetActive(true);
 
-        SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+        SetTextUniversal(StageController.Instance.currentPlanet + 1);
 
-        ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
-        LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+        StageManager.Instance.GetCurrentPercent(StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet]);
+        LoadPercentSlider(StageManager.Instance.percentPlanet);
     }
 
     //hien GUI
@@ -196,27 +196,27 @@ public class UIManager : ManualSingletonMono<UIManager>
     {
         choosePlayerUI.SetActive(true);
 
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.currentChar = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[0];
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar = 0;
+        CharacterData.Instance.currentChar = CharacterData.Instance.listChar.charList[0];
+        CharacterData.Instance.posChar = 0;
 
-        playerAvatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.avatarFullPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]
-                                .listSprite[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.CheckPlayer()];
-        namePlayerTxt.text = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].name;
+        playerAvatar.sprite = SpriteManager.Instance.avatarFullPlayer[CharacterData.Instance.posChar]
+                                .listSprite[CharacterData.Instance.CheckPlayer()];
+        namePlayerTxt.text = CharacterData.Instance.listChar.charList[CharacterData.Instance.posChar].name;
         ChangKiFollowPlayer();
     }
 
     public void ChangKiFollowPlayer()//chinh ki phia sau
     {
-        int num = CheckEffect(ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar]);
+        int num = CheckEffect(CharacterData.Instance.listChar.charList[CharacterData.Instance.posChar]);
 
         if (num == 0)
         {
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 4 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 5)
+            if (CharacterData.Instance.posChar == 4 || CharacterData.Instance.posChar == 5)
             {
                 underKi.gameObject.SetActive(true);
                 frontKi.gameObject.SetActive(true);
-                underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
-                frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                underKi.sprite = SpriteManager.Instance.kiPlayer[1];
+                frontKi.sprite = SpriteManager.Instance.kiPlayer[1];
             }
             else
             {
@@ -229,74 +229,74 @@ public class UIManager : ManualSingletonMono<UIManager>
         {
             underKi.gameObject.SetActive(true);
             frontKi.gameObject.SetActive(true);
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 0 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 1)
+            if (CharacterData.Instance.posChar == 0 || CharacterData.Instance.posChar == 1)
             {
                 if (num >= 1)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[0];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[0];
                 }
             }
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 8 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 9)
+            if (CharacterData.Instance.posChar == 8 || CharacterData.Instance.posChar == 9)
             {
                 if (num == 1)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[0];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[0];
                 }
                 else if (num == 2)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[1];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[1];
                 }
                 else if (num == 3)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[5];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[5];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[5];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[5];
                 }
             }
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 4 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 5)
+            if (CharacterData.Instance.posChar == 4 || CharacterData.Instance.posChar == 5)
             {
                 if (num == 0)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[1];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[1];
                 }
                 else if (num == 1)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[2];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[2];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[2];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[2];
                 }
                 else if (num == 2)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[6];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[6];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[6];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[6];
                 }
             }
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 7 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 2 || ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 6)
+            if (CharacterData.Instance.posChar == 7 || CharacterData.Instance.posChar == 2 || CharacterData.Instance.posChar == 6)
             {
                 if (num == 1)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[0];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[0];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[0];
                 }
                 else if (num >= 2)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[3];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[3];
                 }
             }
-            if (ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar == 3)
+            if (CharacterData.Instance.posChar == 3)
             {
                 if (num == 1)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[1];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[1];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[1];
                 }
                 else if (num >= 2)
                 {
-                    underKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
-                    frontKi.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.kiPlayer[3];
+                    underKi.sprite = SpriteManager.Instance.kiPlayer[3];
+                    frontKi.sprite = SpriteManager.Instance.kiPlayer[3];
                 }
             }
         }
@@ -311,17 +311,17 @@ public class UIManager : ManualSingletonMono<UIManager>
 
     public void ChangePlayerLeft()
     {
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.BackPlayer();
-        playerAvatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.avatarFullPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSprite[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.CheckPlayer()];
-        namePlayerTxt.text = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].name;
+        CharacterData.Instance.BackPlayer();
+        playerAvatar.sprite = SpriteManager.Instance.avatarFullPlayer[CharacterData.Instance.posChar].listSprite[CharacterData.Instance.CheckPlayer()];
+        namePlayerTxt.text = CharacterData.Instance.listChar.charList[CharacterData.Instance.posChar].name;
         ChangKiFollowPlayer();
     }
 
     public void ChangePlayerRight()
     {
-        ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.NextPlayer();
-        playerAvatar.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.avatarFullPlayer[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].listSprite[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.CheckPlayer()];
-        namePlayerTxt.text = ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.listChar.charList[ManualSingletonMonoDontDestroyOnLoad<CharacterData>.Instance.posChar].name;
+        CharacterData.Instance.NextPlayer();
+        playerAvatar.sprite = SpriteManager.Instance.avatarFullPlayer[CharacterData.Instance.posChar].listSprite[CharacterData.Instance.CheckPlayer()];
+        namePlayerTxt.text = CharacterData.Instance.listChar.charList[CharacterData.Instance.posChar].name;
         ChangKiFollowPlayer();
     }
 
@@ -329,19 +329,19 @@ public class UIManager : ManualSingletonMono<UIManager>
     {
         popupMapInfo.SetActive(true);
 
-        numMapTxt.text = "Stage " + (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage + 1);
+        numMapTxt.text = "Stage " + (StageController.Instance.currentStage + 1);
 
-        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage + 1 < ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listStage.listPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].listStage.Count)
+        if (StageController.Instance.currentStage + 1 < StageController.Instance.listStage.listPlanet[StageController.Instance.currentPlanet].listStage.Count)
         {
             bossMapInfoImg.gameObject.SetActive(false);
         }
         else
         {
             bossMapInfoImg.gameObject.SetActive(true);
-            bossMapInfoImg.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.boss[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+            bossMapInfoImg.sprite = SpriteManager.Instance.boss[StageController.Instance.currentPlanet];
         }
-        bgMapInfoImg.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.mainBG[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].listSprite[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage];
-        ShowStartMapInfo(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].listMap[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage]);
+        bgMapInfoImg.sprite = SpriteManager.Instance.mainBG[StageController.Instance.currentPlanet].listSprite[StageController.Instance.currentStage];
+        ShowStartMapInfo(StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet].listMap[StageController.Instance.currentStage]);
     }
 
     private void ShowStartMapInfo(Map s)
@@ -367,25 +367,25 @@ public class UIManager : ManualSingletonMono<UIManager>
     }
     public void SlideLeft()
     {
-        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1 < ManualSingletonMono<StageManager>.Instance.listLoadStage.listPlanet.Count)
+        if (StageController.Instance.currentPlanet + 1 < StageManager.Instance.listLoadStage.listPlanet.Count)
         {
-            ManualSingletonMono<StageManager>.Instance.EarthMoveLeft(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
-            ManualSingletonMono<StageManager>.Instance.EarthMoveMid(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1]);
-            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet += 1;
-            ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
-            LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+            StageManager.Instance.EarthMoveLeft(StageManager.Instance.listPlanetBtn[StageController.Instance.currentPlanet]);
+            StageManager.Instance.EarthMoveMid(StageManager.Instance.listPlanetBtn[StageController.Instance.currentPlanet + 1]);
+            StageController.Instance.currentPlanet += 1;
+            StageManager.Instance.GetCurrentPercent(StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet]);
+            LoadPercentSlider(StageManager.Instance.percentPlanet);
 
-            SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+            SetTextUniversal(StageController.Instance.currentPlanet + 1);
 
-            spr.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+            spr.sprite = SpriteManager.Instance.planet[StageController.Instance.currentPlanet];
 
             btnLeft.SetActive(true);
-            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1 == ManualSingletonMono<StageManager>.Instance.listLoadStage.listPlanet.Count)
+            if (StageController.Instance.currentPlanet + 1 == StageManager.Instance.listLoadStage.listPlanet.Count)
             {
                 btnRight.SetActive(false);
             }
 
-            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].state == State.NONE)
+            if (StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet].state == State.NONE)
             {
                 selectBtn.SetActive(false);
             }
@@ -397,24 +397,24 @@ public class UIManager : ManualSingletonMono<UIManager>
     }
     public void SlideRight()
     {
-        if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet - 1 >= 0)
+        if (StageController.Instance.currentPlanet - 1 >= 0)
         {
-            ManualSingletonMono<StageManager>.Instance.EarthMoveRight(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
-            ManualSingletonMono<StageManager>.Instance.EarthMoveMid(ManualSingletonMono<StageManager>.Instance.listPlanetBtn[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet - 1]);
-            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet -= 1;
-            ManualSingletonMono<StageManager>.Instance.GetCurrentPercent(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet]);
-            LoadPercentSlider(ManualSingletonMono<StageManager>.Instance.percentPlanet);
+            StageManager.Instance.EarthMoveRight(StageManager.Instance.listPlanetBtn[StageController.Instance.currentPlanet]);
+            StageManager.Instance.EarthMoveMid(StageManager.Instance.listPlanetBtn[StageController.Instance.currentPlanet - 1]);
+            StageController.Instance.currentPlanet -= 1;
+            StageManager.Instance.GetCurrentPercent(StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet]);
+            LoadPercentSlider(StageManager.Instance.percentPlanet);
 
-            SetTextUniversal(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet + 1);
+            SetTextUniversal(StageController.Instance.currentPlanet + 1);
 
-            spr.sprite = ManualSingletonMonoDontDestroyOnLoad<SpriteManager>.Instance.planet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet];
+            spr.sprite = SpriteManager.Instance.planet[StageController.Instance.currentPlanet];
             btnRight.SetActive(true);
-            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet - 1 < 0)
+            if (StageController.Instance.currentPlanet - 1 < 0)
             {
                 btnLeft.SetActive(false);
             }
 
-            if (ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.listDataPlanet.listDataPlanet[ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet].state == State.NONE)
+            if (StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet].state == State.NONE)
             {
                 selectBtn.SetActive(false);
             }

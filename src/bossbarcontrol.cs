@@ -7,12 +7,12 @@ public class bossbarcontrol : MonoBehaviour
 
     void Update ()
     {
-        vlue = ManualSingletonMono<GamePlayUIMananger>.Instance.hpBarBoss.value;
+        vlue = GamePlayUIMananger.Instance.hpBarBoss.value;
         if (vlue <= 0)
         {
             transform.parent.gameObject.SetActive(false);
-            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.UnlockNextStageOnList(ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentPlanet, ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.currentStage);
-            ManualSingletonMonoDontDestroyOnLoad<StageController>.Instance.GoNextStage();
+            StageController.Instance.UnlockNextStageOnList(StageController.Instance.currentPlanet, StageController.Instance.currentStage);
+            StageController.Instance.GoNextStage();
         }    
     }
 }
