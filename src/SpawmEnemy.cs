@@ -42,11 +42,11 @@ public class SpawmEnemy : MonoBehaviour
                 {
                     // Child index is 0 to 2, so this object needs at least three children as spawn
                     // points.
-                    enemy = Instantiate(Enemy[StageController.Instance.currentPlanet], transform.GetChild(Random.Range(0, 3)).position, Quaternion.identity) as GameObject;
+                    enemy = Instantiate(Enemy[StageController.Instance.currentPlanet], transform.GetChild(Random.Range(0, 3)).position, Quaternion.identity);
                 }
                 else
                 {
-                    enemy = Instantiate(Enemy2[StageController.Instance.currentPlanet], transform.GetChild(Random.Range(0, 3)).position, Quaternion.identity) as GameObject;
+                    enemy = Instantiate(Enemy2[StageController.Instance.currentPlanet], transform.GetChild(Random.Range(0, 3)).position, Quaternion.identity);
                 }
                 enemyControl script = enemy.GetComponent<enemyControl>();
                 float planet = StageController.Instance.currentPlanet + 1;

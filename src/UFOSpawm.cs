@@ -28,37 +28,37 @@ public class UFOSpawm : MonoBehaviour
                 if (PlayerControl.countUFO < StageController.Instance.stageNow.maxUfo)
                 {
                     int rand = Random.Range(0, ufo.Length);
-                    GameObject enemy = Instantiate(ufo[rand], transform.position, Quaternion.identity) as GameObject;
+                    GameObject enemy = Instantiate(ufo[rand], transform.position, Quaternion.identity);
                     // Every planet past index 4 uses the last values, 550 health and 150 damage.
                     if (StageController.Instance.currentPlanet == 0)
                     {
                         enemy.GetComponent<enemyControl>().heart = 300;
-                        enemy.GetComponent<enemyControl>().dame = 40; ;
+                        enemy.GetComponent<enemyControl>().dame = 40;
                     }
                     else if (StageController.Instance.currentPlanet == 1)
                     {
                         enemy.GetComponent<enemyControl>().heart = 350;
-                        enemy.GetComponent<enemyControl>().dame = 60; ;
+                        enemy.GetComponent<enemyControl>().dame = 60;
                     }
                     else if (StageController.Instance.currentPlanet == 2)
                     {
                         enemy.GetComponent<enemyControl>().heart = 400;
-                        enemy.GetComponent<enemyControl>().dame = 90; ;
+                        enemy.GetComponent<enemyControl>().dame = 90;
                     }
                     else if (StageController.Instance.currentPlanet == 3)
                     {
                         enemy.GetComponent<enemyControl>().heart = 450;
-                        enemy.GetComponent<enemyControl>().dame = 100; ;
+                        enemy.GetComponent<enemyControl>().dame = 100;
                     }
                     else if (StageController.Instance.currentPlanet == 4)
                     {
                         enemy.GetComponent<enemyControl>().heart = 500;
-                        enemy.GetComponent<enemyControl>().dame = 120; ;
+                        enemy.GetComponent<enemyControl>().dame = 120;
                     }
                     else
                     {
                         enemy.GetComponent<enemyControl>().heart = 550;
-                        enemy.GetComponent<enemyControl>().dame = 150; ;
+                        enemy.GetComponent<enemyControl>().dame = 150;
                     }
                     // Instantiate appends "(Clone)" to the name. Renaming every saucer to the
                     // first prefab's name lets the single Find above match any of them.

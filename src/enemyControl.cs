@@ -46,7 +46,7 @@ public class enemyControl : MonoBehaviour
         if (heart <= 0 && !dead)
         {
             dead = true;
-            GameObject eShitBay = (GameObject)Instantiate(SkillManager.Instance.effShitBay, transform.position, Quaternion.identity);
+            Instantiate(SkillManager.Instance.effShitBay, transform.position, Quaternion.identity);
             // Destroy is deferred to the end of the frame, so name, tag and position stay readable
             // below.
             Destroy(gameObject);
@@ -54,7 +54,7 @@ public class enemyControl : MonoBehaviour
             int rate = Random.Range(0, 100);
             if (rate < 30)
             {
-                GameObject coin = (GameObject)Instantiate(SkillManager.Instance.coin);
+                GameObject coin = Instantiate(SkillManager.Instance.coin);
                 coin.transform.position = transform.position;
                 coin.GetComponent<daucontrol>().numAdd = 2;
             }

@@ -19,7 +19,7 @@ public class skill1Control : MonoBehaviour
     {
         if (col.gameObject.tag == "enemy")
         {
-            GameObject eff1 = (GameObject)Instantiate(SkillManager.Instance.effSkill1);
+            GameObject eff1 = Instantiate(SkillManager.Instance.effSkill1);
             eff1.transform.position = col.transform.position;
             // The enemy must carry enemyControl, otherwise GetComponent returns null here.
             col.gameObject.GetComponent<enemyControl>().hit(dame);
@@ -27,7 +27,7 @@ public class skill1Control : MonoBehaviour
         }
         else if (col.gameObject.CompareTag("Boss"))
         {
-            GameObject eff1 = (GameObject)Instantiate(SkillManager.Instance.effUfo);
+            GameObject eff1 = Instantiate(SkillManager.Instance.effUfo);
             eff1.transform.position = col.transform.position;
             col.gameObject.GetComponent<enemyControl>().hit(dame);
             Destroy(gameObject);
