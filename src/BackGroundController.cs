@@ -16,13 +16,13 @@ public class BackGroundController : MonoBehaviour
     {
         Vector3 tmp = transform.localScale;
 
-        float width = sr.bounds.size.y;
-        float height = sr.bounds.size.x;
+        float height = sr.bounds.size.y;
+        float width = sr.bounds.size.x;
 
         float worldScreenHeight = Camera.main.orthographicSize * 2;
         float worldScreenWidth = worldScreenHeight * Screen.width / Screen.height;
-        tmp.y = worldScreenHeight / width;
-        tmp.x = worldScreenWidth / height;
+        tmp.y = worldScreenHeight / height;
+        tmp.x = worldScreenWidth / width;
         transform.localScale = tmp;
     }
 }

@@ -54,13 +54,13 @@ public class BossControl : MonoBehaviour
             // Moves to the lane chosen on the previous pass, or in Start on the first pass. The
             // lane picked below is used next time.
             LeanTween.move(gameObject, nextpoint, 0.2f);
-            int b = Random.Range(1, 4);
+            int lane = Random.Range(1, 4);
             // Re-roll until the lane differs, so every hop changes lane.
-            while (b == (int)_pos)
+            while (lane == (int)_pos)
             {
-                b = Random.Range(1, 4);
+                lane = Random.Range(1, 4);
             }
-            _pos = (Pos)b;
+            _pos = (Pos)lane;
             getPos();
             // 0 to 9 gives a spread burst 50%, a beam 30% and a strike on the target 20%.
             int numAnim = Random.Range(0, 10);

@@ -5,8 +5,8 @@ public class PanelEffControl : MonoBehaviour {
     public Vector2 _targetPoint;
     public Vector2 _endPoint;
     public GameObject efff;
-    int a;
-    bool _checka = false;
+    int frame;
+    bool _running = false;
     // Use this for initialization
     private void OnEnable()
     {
@@ -14,9 +14,9 @@ public class PanelEffControl : MonoBehaviour {
         // Ignores time scale, since the game is paused just below; lasts about 15 frames at the
         // current rate.
         LeanTween.move(gameObject, _targetPoint, Time.unscaledDeltaTime * 15).setIgnoreTimeScale(true);
-        a = 0;
+        frame = 0;
         Time.timeScale = 0;
-        _checka = true;
+        _running = true;
     }
     /// <summary>
     /// Counts frames, not seconds: effect shows at frame 15, panel slides out at 70, and play
@@ -24,20 +24,20 @@ public class PanelEffControl : MonoBehaviour {
     /// </summary>
     private void Update()
     {
-        if(_checka)
+        if(_running)
         {
-            if (a == 15)
+            if (frame == 15)
             {
                 efff.SetActive(true);
             }
-            a++;
-            if (a > 110)
+            frame++;
+            if (frame > 110)
             {
                 transform.parent.gameObject.SetActive(false);
                 Time.timeScale = 1;
-                _checka = false;
+                _running = false;
             }
-            else if (a == 70)
+            else if (frame == 70)
             {
                 Backtotop();
                 efff.SetActive(false);

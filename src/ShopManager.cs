@@ -294,11 +294,11 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     public void CheckStat(Character c)
     {
-        float hp = c.health, _hp = c.maxHealth;
-        float mp = c.mana, _mp = c.maxMana;
-        float _stat = hp + mp;
-        float stat = _hp + _mp;
-        if (_stat >= (stat - 100) && _stat < (stat - 50))
+        float hp = c.health, maxHp = c.maxHealth;
+        float mp = c.mana, maxMp = c.maxMana;
+        float stat = hp + mp;
+        float maxStat = maxHp + maxMp;
+        if (stat >= (maxStat - 100) && stat < (maxStat - 50))
         {
             c.stateLevel = LEVEL.CHAMP;
             avatarStat.sprite = SpriteManager.Instance
@@ -306,7 +306,7 @@ public class ShopManager : ManualSingletonMono<ShopManager>
             avatarChoosen.sprite = SpriteManager.Instance
                .avatarFullPlayer[c.id].listSprite[1];
         }
-        else if (_stat >= (stat - 50))
+        else if (stat >= (maxStat - 50))
         {
             c.stateLevel = LEVEL.SUPER;
             avatarStat.sprite = SpriteManager.Instance
@@ -384,16 +384,16 @@ public class ShopManager : ManualSingletonMono<ShopManager>
 
     void ShowStar(int num, int maxNum, GameObject[] list)
     {
-        foreach (GameObject a in list)
+        foreach (GameObject star in list)
         {
-            a.SetActive(true);
+            star.SetActive(true);
         }
         int i = 0;
-        foreach (GameObject a in list)
+        foreach (GameObject star in list)
         {
             if (i >= num)
             {
-                a.SetActive(false);
+                star.SetActive(false);
             }
             i++;
         }

@@ -36,9 +36,9 @@ public class SpawmEnemy : MonoBehaviour
             {
                 // Gives 0 or 1 and picks Enemy or Enemy2, so both arrays need an entry for every
                 // planet index.
-                int tmp = Random.Range(0, 2);
+                int kind = Random.Range(0, 2);
                 GameObject enemy;
-                if (tmp == 0)
+                if (kind == 0)
                 {
                     // Child index is 0 to 2, so this object needs at least three children as spawn
                     // points.
@@ -55,7 +55,7 @@ public class SpawmEnemy : MonoBehaviour
                 // stage 0 it is 2.05, so a damage of 10 becomes 20.5.
                 script.dame = script.dame + script.dame * (planet + 0.05f * stage);
                 script.heart = script.heart + script.heart * (planet + 0.05f * stage);
-                enemy.name = (tmp == 0 ? Enemy : Enemy2)[StageController.Instance.currentPlanet].name;
+                enemy.name = (kind == 0 ? Enemy : Enemy2)[StageController.Instance.currentPlanet].name;
                 if (SpawmBoss.countboss <= 3)
                 {
                     enemy.GetComponent<enemyControl>().Speed = Random.Range(enemy.GetComponent<enemyControl>().Speed - 1, enemy.GetComponent<enemyControl>().Speed + 1);

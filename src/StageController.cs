@@ -73,9 +73,9 @@ public class StageController : ManualSingletonMonoDontDestroyOnLoad<StageControl
     public void UnlockNextStageOnList(int idPlanet, int idStage)
     {
 
-        // Stages are matched by id, but the next map is found by position d, which only advances
-        // inside the matching planet.
-        int d = 0;
+        // Stages are matched by id, but the next map is found by position index, which only
+        // advances inside the matching planet.
+        int index = 0;
         foreach (ListDataMap p in listDataPlanet.listDataPlanet)
         {
 
@@ -89,17 +89,17 @@ public class StageController : ManualSingletonMonoDontDestroyOnLoad<StageControl
                             if (s.id == idStage)
                             {
                                 s.state = State.COMPLETED;
-                                if (d + 1 == p.listMap.Count)
+                                if (index + 1 == p.listMap.Count)
                                 {
                                     UnlockNextPlanetOnList(idPlanet);
                                 }
-                                else if (p.listMap[d + 1].state != State.COMPLETED)
+                                else if (p.listMap[index + 1].state != State.COMPLETED)
                                 {
-                                    p.listMap[d + 1].state = State.UNLOCKED;
+                                    p.listMap[index + 1].state = State.UNLOCKED;
                                 }
 
                             }
-                            d++;
+                            index++;
 
                      
                     }

@@ -207,39 +207,39 @@ public class StageManager : ManualSingletonMono<StageManager>
                 proto = Instantiate(obj[3], content);
             }
             listGroupStageBtn.Add(proto);
-            GroupButton pro = proto.GetComponent<GroupButton>();
-            StageButton pro2 = pro.btn1.GetComponent<StageButton>();
+            GroupButton group = proto.GetComponent<GroupButton>();
+            StageButton stageButton = group.btn1.GetComponent<StageButton>();
             // Stage ids are 0-based, and the label shows them 1-based.
-            pro2.numStageTxt.text = (item.id + 1) + string.Empty;
-            pro2.lockImg.sprite = SpriteManager.Instance.lockImg;
+            stageButton.numStageTxt.text = (item.id + 1) + string.Empty;
+            stageButton.lockImg.sprite = SpriteManager.Instance.lockImg;
             if (StageController.Instance.listDataPlanet.listDataPlanet[StageController.Instance.currentPlanet].listMap[item.id].state != State.LOCKED)
             {
-                pro2.lockImg.gameObject.SetActive(false);
-                pro2.numStageTxt.gameObject.SetActive(true);
+                stageButton.lockImg.gameObject.SetActive(false);
+                stageButton.numStageTxt.gameObject.SetActive(true);
             }
             else
             {
-                pro.btn1.interactable = false;
+                group.btn1.interactable = false;
                 // A locked final stage shows the boss marker instead of the lock.
                 if (item.id + 1 == listLoadStage.listPlanet[StageController.Instance.currentPlanet].listStage.Count)
                 {
-                    pro2.bossImg.gameObject.SetActive(true);
-                    pro2.lockImg.gameObject.SetActive(false);
+                    stageButton.bossImg.gameObject.SetActive(true);
+                    stageButton.lockImg.gameObject.SetActive(false);
                 }
             }
 
             if (item.id == listLoadStage.listPlanet[StageController.Instance.currentPlanet].listStage.Count - 1)
             {
-                pro.btn1.GetComponent<Image>().sprite = SpriteManager.Instance.stage[StageController.Instance.currentPlanet].listSprite[1];
+                group.btn1.GetComponent<Image>().sprite = SpriteManager.Instance.stage[StageController.Instance.currentPlanet].listSprite[1];
             }
             else
             {
-                pro.btn1.GetComponent<Image>().sprite = SpriteManager.Instance.stage[StageController.Instance.currentPlanet].listSprite[0];
+                group.btn1.GetComponent<Image>().sprite = SpriteManager.Instance.stage[StageController.Instance.currentPlanet].listSprite[0];
             }
             
 
             // Each iteration captures its own item, so every button keeps its own stage.
-            pro.btn1.onClick.AddListener(delegate ()
+            group.btn1.onClick.AddListener(delegate ()
             {
                 StageController.Instance.currentStage = item.id;
                 StageController.Instance.stageNow = item;
@@ -248,7 +248,7 @@ public class StageManager : ManualSingletonMono<StageManager>
                 UIManager.Instance.PopupInfoMapShow();
             });
             // The inner button and its group are tracked apart, and RemoveStageList destroys both.
-            listStageBtn.Add(pro.btn1.gameObject);
+            listStageBtn.Add(group.btn1.gameObject);
             i++;
         }
     }

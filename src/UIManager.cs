@@ -207,9 +207,9 @@ public class UIManager : ManualSingletonMono<UIManager>
 
     public void ChangKiFollowPlayer()//chinh ki phia sau
     {
-        int num = CheckEffect(CharacterData.Instance.listChar.charList[CharacterData.Instance.posChar]);
+        int effect = CheckEffect(CharacterData.Instance.listChar.charList[CharacterData.Instance.posChar]);
 
-        if (num == 0)
+        if (effect == 0)
         {
             if (CharacterData.Instance.posChar == 4 || CharacterData.Instance.posChar == 5)
             {
@@ -231,7 +231,7 @@ public class UIManager : ManualSingletonMono<UIManager>
             frontKi.gameObject.SetActive(true);
             if (CharacterData.Instance.posChar == 0 || CharacterData.Instance.posChar == 1)
             {
-                if (num >= 1)
+                if (effect >= 1)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[0];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[0];
@@ -239,17 +239,17 @@ public class UIManager : ManualSingletonMono<UIManager>
             }
             if (CharacterData.Instance.posChar == 8 || CharacterData.Instance.posChar == 9)
             {
-                if (num == 1)
+                if (effect == 1)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[0];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[0];
                 }
-                else if (num == 2)
+                else if (effect == 2)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[1];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[1];
                 }
-                else if (num == 3)
+                else if (effect == 3)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[5];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[5];
@@ -257,17 +257,17 @@ public class UIManager : ManualSingletonMono<UIManager>
             }
             if (CharacterData.Instance.posChar == 4 || CharacterData.Instance.posChar == 5)
             {
-                if (num == 0)
+                if (effect == 0)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[1];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[1];
                 }
-                else if (num == 1)
+                else if (effect == 1)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[2];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[2];
                 }
-                else if (num == 2)
+                else if (effect == 2)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[6];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[6];
@@ -275,12 +275,12 @@ public class UIManager : ManualSingletonMono<UIManager>
             }
             if (CharacterData.Instance.posChar == 7 || CharacterData.Instance.posChar == 2 || CharacterData.Instance.posChar == 6)
             {
-                if (num == 1)
+                if (effect == 1)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[0];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[0];
                 }
-                else if (num >= 2)
+                else if (effect >= 2)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[3];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[3];
@@ -288,12 +288,12 @@ public class UIManager : ManualSingletonMono<UIManager>
             }
             if (CharacterData.Instance.posChar == 3)
             {
-                if (num == 1)
+                if (effect == 1)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[1];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[1];
                 }
-                else if (num >= 2)
+                else if (effect >= 2)
                 {
                     underKi.sprite = SpriteManager.Instance.kiPlayer[3];
                     frontKi.sprite = SpriteManager.Instance.kiPlayer[3];

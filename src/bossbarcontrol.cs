@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class bossbarcontrol : MonoBehaviour
 {
-    float maxvlue;
-    float vlue;
+    float maxValue;
+    float value;
 
     void Update ()
     {
-        vlue = GamePlayUIMananger.Instance.hpBarBoss.value;
-        if (vlue <= 0)
+        value = GamePlayUIMananger.Instance.hpBarBoss.value;
+        if (value <= 0)
         {
             transform.parent.gameObject.SetActive(false);
             StageController.Instance.UnlockNextStageOnList(StageController.Instance.currentPlanet, StageController.Instance.currentStage);

@@ -6,15 +6,15 @@ public class SpawmDau : MonoBehaviour
 {
     public GameObject[] dau;
 
-    float[] a;
+    float[] lanes;
     // Use this for initialization
 
     void Start()
     {
-        a = new float[3];
-        a[0] = 1.5f;
-        a[1] = -0.3f;
-        a[2] = -2.1f;
+        lanes = new float[3];
+        lanes[0] = 1.5f;
+        lanes[1] = -0.3f;
+        lanes[2] = -2.1f;
         StartCoroutine(spawm());
     }
     private IEnumerator spawm()
@@ -28,7 +28,7 @@ public class SpawmDau : MonoBehaviour
         {
             if(PlayerControl.countUFO < StageController.Instance.stageNow.maxUfo)
             {
-                Instantiate(dau[Random.Range(0, 3)], new Vector2(transform.position.x, a[Random.Range(0, 3)]), Quaternion.identity);
+                Instantiate(dau[Random.Range(0, 3)], new Vector2(transform.position.x, lanes[Random.Range(0, 3)]), Quaternion.identity);
                 yield return new WaitForSeconds(Random.Range(30, 50));
             }
             yield return null;

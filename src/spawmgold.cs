@@ -7,7 +7,7 @@ public class spawmgold : MonoBehaviour
     /// <summary>
     /// Lane heights, the same ones ufoControl.getPos uses.
     /// </summary>
-    float[] a = new float[] { 1.5f, -0.3f, -2.1f };
+    float[] lanes = new float[] { 1.5f, -0.3f, -2.1f };
     void Start()
     {
         StartCoroutine(spawm());
@@ -26,7 +26,7 @@ public class spawmgold : MonoBehaviour
         {
             if (PlayerControl.countUFO < StageController.Instance.stageNow.maxUfo)
             {
-                Instantiate(dau, new Vector2(transform.position.x, a[Random.Range(0, 3)]), Quaternion.identity);
+                Instantiate(dau, new Vector2(transform.position.x, lanes[Random.Range(0, 3)]), Quaternion.identity);
                 yield return new WaitForSeconds(Random.Range(0.6f, 1.8f));
             }
             yield return null;

@@ -35,13 +35,13 @@ public class ufoControl : MonoBehaviour
         while (true)
         {
             LeanTween.move(gameObject, nextpoint, 0.2f);
-            int r = Random.Range(1, 4);
+            int lane = Random.Range(1, 4);
             // Rerolls until the lane differs, so every move changes lanes.
-            while (r == (int)_pos)
+            while (lane == (int)_pos)
             {
-                r = Random.Range(1, 4);
+                lane = Random.Range(1, 4);
             }
-            _pos = (Pos)r;
+            _pos = (Pos)lane;
             getPos();
             anim.SetInteger("Condition", 0);
             yield return new WaitForSeconds(Random.Range(1f, 1.5f));
