@@ -3,10 +3,6 @@ using UnityEngine.UI;
 
 public class SkillPnl : MonoBehaviour
 {
-    public SkillPnl()
-    {
-
-    }
     void Start ()
     {
 	
